@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class DestroyParticle : MonoBehaviour {
+
+	ParticleSystem[] particles;
+
+
+	// Use this for initialization
+	void Start () {
+	    // Collected once. With no particle systems, the object is never destroyed.
+	    particles = transform.GetComponentsInChildren<ParticleSystem>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	foreach(var item in particles)
+	{
+
+		if(item.IsAlive())
+		{
+			return;
+		}
+		
+
+		Destroy(transform.gameObject,0);
+
+
+	}
+
+
+	}
+}

@@ -1,0 +1,135 @@
+using UnityEngine;
+
+public class GyroGameUpdate : MonoBehaviour
+{
+	public bool gyroBool;
+
+	private Gyroscope gyro;
+
+	private Quaternion quatera;
+
+	private Quaternion quaterb;
+
+	private Transform currentParent;
+
+	private GameObject camParent;
+
+	private GameObject camGrandparent;
+
+	private Quaternion camera_Rotation;
+
+	public bool enableUpdate = true;
+
+	private void Awake()
+	{
+		gyroBool = SystemInfo.supportsGyroscope;
+	}
+
+	private void Start()
+	{
+	}
+
+	/// <summary>
+	/// Unparenting comes first so that destroying camGrandparent, along with camParent, leaves the
+	/// camera alive. The original parent is not restored.
+	/// </summary>
+	private void OnDisable()
+	{
+		base.transform.parent = null;
+		base.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
+		GameObject gameObject = GameObject.Find("camGrandparent");
+		if (gameObject != null)
+		{
+			Object.Destroy(gameObject);
+		}
+	}
+
+	private void OnEnable()
+	{
+		if (gyroBool)
+		{
+			base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			// Builds currentParent > camGrandparent > camParent > camera, with both new nodes at
+			// the camera's position so it does not jump.
+			currentParent = base.transform.parent;
+			camParent = new GameObject("camParent");
+			camParent.transform.position = base.transform.position;
+			base.transform.parent = camParent.transform;
+			camGrandparent = new GameObject("camGrandparent");
+			camGrandparent.transform.position = base.transform.position;
+			camParent.transform.parent = camGrandparent.transform;
+			camGrandparent.transform.parent = currentParent;
+			gyro = Input.gyro;
+			gyro.enabled = true;
+			if (GameGlobal.unityVersionValue >= 4f)
+			{
+				camParent.transform.eulerAngles = new Vector3(90f, 90f, 0f);
+				quatera = Quaternion.identity;
+				// Orientations not listed, such as FaceUp, keep identity.
+				switch (Screen.orientation)
+				{
+				case ScreenOrientation.LandscapeLeft:
+					quatera = new Quaternion(0f, 0f, 0.7071f, 0.7071f);
+					break;
+				case ScreenOrientation.LandscapeRight:
+					quatera = new Quaternion(0f, 0f, -0.7071f, 0.7071f);
+					break;
+				case ScreenOrientation.Portrait:
+					quatera = new Quaternion(0f, 0f, 1f, 0f);
+					break;
+				case ScreenOrientation.PortraitUpsideDown:
+					quatera = new Quaternion(0f, 0f, 0f, 1f);
+					break;
+				}
+			}
+			else
+			{
+				camParent.transform.eulerAngles = new Vector3(-90f, 0f, 0f);
+				quatera = Quaternion.identity;
+				switch (Screen.orientation)
+				{
+				case ScreenOrientation.LandscapeLeft:
+					quatera = new Quaternion(0f, 0f, 0.7071f, -0.7071f);
+					break;
+				case ScreenOrientation.LandscapeRight:
+					quatera = new Quaternion(0f, 0f, -0.7071f, -0.7071f);
+					break;
+				case ScreenOrientation.Portrait:
+					quatera = new Quaternion(0f, 0f, 0f, 1f);
+					break;
+				case ScreenOrientation.PortraitUpsideDown:
+					quatera = new Quaternion(0f, 0f, 1f, 0f);
+					break;
+				}
+			}
+			// Keeps the screen awake; nothing shown restores the timeout.
+			Screen.sleepTimeout = -1;
+		}
+		else
+		{
+			// Without a gyroscope, this triggers OnDisable, which unparents the camera and tilts
+			// it 90 degrees about x.
+			base.enabled = false;
+		}
+	}
+
+	private void Update()
+	{
+		if (gyroBool && enableUpdate)
+		{
+			if (GameGlobal.unityVersionValue >= 4f)
+			{
+				quaterb = gyro.attitude;
+			}
+			else
+			{
+				// Moves the attitude components into different slots before use.
+				quaterb = new Quaternion(gyro.attitude.w, gyro.attitude.x, gyro.attitude.y, gyro.attitude.z);
+			}
+			// The orientation correction is applied after the attitude, in the attitude's own
+			// frame.
+			camera_Rotation = quaterb * quatera;
+			base.transform.localRotation = camera_Rotation;
+		}
+	}
+}
