@@ -97,6 +97,25 @@ namespace Example
 
         static void BuildObjects(Prefabs prefabs)
         {
+            // GameGlobal wakes first: the other scripts read its version and objects.
+            GameObject game = new GameObject("Game");
+            game.AddComponent<GameGlobal>();
+            game.AddComponent<GameControl>();
+            game.AddComponent<ModelClickControlForProduct>();
+            MXRSDKFunction sdk = game.AddComponent<MXRSDKFunction>();
+            sdk.singleBook = prefabs.SingleBook;
+            sdk.onlineButtons = prefabs.OnlineButtons;
+            sdk.customButtons = prefabs.CustomButtons;
+            sdk.onLineButtonPrefab = prefabs.OnLineButton;
+            game.AddComponent<VXMLParse>();
+            game.AddComponent<VJsonParse>();
+            game.AddComponent<SciencePublishGameControl>();
+            game.AddComponent<GameInteraction>();
+            game.AddComponent<MouseGestures>();
+            game.AddComponent<TouchScreenGestures>();
+            ButtonClickControl buttonClick = game.AddComponent<ButtonClickControl>();
+            MoveButtonControl moveButton = game.AddComponent<MoveButtonControl>();
+
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
             mainCamera.AddComponent<Camera>();
@@ -127,6 +146,8 @@ namespace Example
             Camera uiCamera = uiCameraObject.AddComponent<Camera>();
             uiCamera.orthographic = true;
             uiCamera.orthographicSize = Screen.height / 2f;
+            buttonClick.uiCamera = uiCamera;
+            moveButton.camera2d = uiCamera;
             GameObject ui = new GameObject("UI");
             ui.transform.position = UIOrigin;
             GameObject scanFrame = Quad("ScanFrame", ui.transform, "scanframe");
@@ -142,24 +163,6 @@ namespace Example
             tracker.AddComponent<TrackerManager>();
             tracker.AddComponent<TrackerOptions>();
             tracker.AddComponent<TrackerEvents>();
-
-            GameObject game = new GameObject("Game");
-            game.AddComponent<GameGlobal>();
-            game.AddComponent<GameControl>();
-            game.AddComponent<ModelClickControlForProduct>();
-            MXRSDKFunction sdk = game.AddComponent<MXRSDKFunction>();
-            sdk.singleBook = prefabs.SingleBook;
-            sdk.onlineButtons = prefabs.OnlineButtons;
-            sdk.customButtons = prefabs.CustomButtons;
-            sdk.onLineButtonPrefab = prefabs.OnLineButton;
-            game.AddComponent<VXMLParse>();
-            game.AddComponent<VJsonParse>();
-            game.AddComponent<SciencePublishGameControl>();
-            game.AddComponent<GameInteraction>();
-            game.AddComponent<MouseGestures>();
-            game.AddComponent<TouchScreenGestures>();
-            game.AddComponent<ButtonClickControl>().uiCamera = uiCamera;
-            game.AddComponent<MoveButtonControl>().camera2d = uiCamera;
 
             GameObject sound = new GameObject("Sound");
             sound.AddComponent<SoundControl>().m_soundAudioClip = new[] { AudioClip.Create("click", 44100, 1, 44100, false), AudioClip.Create("scan", 88200, 1, 44100, false) };

@@ -279,6 +279,46 @@ namespace Tests
             Assert.True(parent != null);
         }
 
+        // A click in GUI coordinates, which start at the top left.
+        static void Click(float x, float y)
+        {
+            EngineHost.MousePosition = new Vector3(x, Screen.height - y, 0f);
+            EngineHost.MouseButton(0, true);
+            EngineHost.Step();
+            EngineHost.MouseButton(0, false);
+            EngineHost.Step();
+        }
+
+        [Fact]
+        public void CameraPickerChoosesAndSavesTheCamera()
+        {
+            string workingFolder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(AppRoot);
+            try
+            {
+                milpcPINVOKE.CameraNames = new System.Collections.Generic.List<string> { "Front", "Back" };
+                VideoCamSelection picker = new GameObject("picker").AddComponent<VideoCamSelection>();
+                Assert.True(picker.SeveralVideoCamsDetected);
+                Click(300f, 115f);
+                // The list opens below the button; the second entry is picked.
+                Click(150f, 185f);
+                Assert.Equal(1, picker.SelectionIndex);
+                Assert.False(picker.SelectionDone);
+                Click(580f, 115f);
+                Assert.True(picker.SelectionDone);
+                Assert.Equal("Back", File.ReadAllText("VideoCamSelection.txt"));
+
+                // The saved choice is taken at once next time.
+                VideoCamSelection next = new GameObject("next").AddComponent<VideoCamSelection>();
+                Assert.True(next.SelectionDone);
+                Assert.Equal(1, next.SelectionIndex);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(workingFolder);
+            }
+        }
+
         [Fact]
         public void GameInteractionReachesTheHostActivity()
         {
