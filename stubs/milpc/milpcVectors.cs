@@ -136,40 +136,11 @@ public class vecFaceResult : milpcVector<tellalorFaceResult> {
 /// <summary>
 /// The NFT bootstrap list of an options object; its elements are not reached from managed code.
 /// </summary>
-public class vecNFTBootStrap : IDisposable {
-  private HandleRef swigCPtr;
-  protected bool swigCMemOwn;
-
-  internal vecNFTBootStrap(IntPtr cPtr, bool cMemoryOwn) {
-    swigCMemOwn = cMemoryOwn;
-    swigCPtr = new HandleRef(this, cPtr);
-  }
-
-  public vecNFTBootStrap() : this(milpcPINVOKE.Register(new List<object>()), true) {
+public class vecNFTBootStrap : milpcWrapper {
+  internal vecNFTBootStrap(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) {
   }
 
   internal static HandleRef getCPtr(vecNFTBootStrap obj) {
-    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
-  }
-
-  ~vecNFTBootStrap() {
-    Dispose();
-  }
-
-  public virtual void Dispose() {
-    lock(this) {
-      if (swigCPtr.Handle != IntPtr.Zero) {
-        if (swigCMemOwn) {
-          swigCMemOwn = false;
-          milpcPINVOKE.Free(swigCPtr.Handle);
-        }
-        swigCPtr = new HandleRef(null, IntPtr.Zero);
-      }
-      GC.SuppressFinalize(this);
-    }
-  }
-
-  public int Count {
-    get { return milpcPINVOKE.Deref<List<object>>(swigCPtr).Count; }
+    return milpcWrapper.getCPtr(obj);
   }
 }
