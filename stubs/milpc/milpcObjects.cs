@@ -10,8 +10,11 @@ using System.Runtime.InteropServices;
 /// Common part of the wrappers over native objects reached through a handle.
 /// </summary>
 public abstract class milpcWrapper : IDisposable {
-  private HandleRef swigCPtr;
+  protected HandleRef swigCPtr;
   protected bool swigCMemOwn;
+
+  internal milpcWrapper() {
+  }
 
   internal milpcWrapper(IntPtr cPtr, bool cMemoryOwn) {
     swigCMemOwn = cMemoryOwn;

@@ -5,15 +5,11 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-public class milpcVector<T> : IDisposable {
-  private HandleRef swigCPtr;
-  protected bool swigCMemOwn;
+public class milpcVector<T> : milpcWrapper {
   private readonly List<T> items;
 
-  internal milpcVector(IntPtr cPtr, bool cMemoryOwn) {
+  internal milpcVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) {
     items = milpcPINVOKE.Deref<List<T>>(cPtr);
-    swigCMemOwn = cMemoryOwn;
-    swigCPtr = new HandleRef(this, cPtr);
   }
 
   /// <summary>
@@ -31,23 +27,6 @@ public class milpcVector<T> : IDisposable {
         obj.swigCMemOwn = true;
       }
       return obj.swigCPtr;
-    }
-  }
-
-  ~milpcVector() {
-    Dispose();
-  }
-
-  public virtual void Dispose() {
-    lock(this) {
-      if (swigCPtr.Handle != IntPtr.Zero) {
-        if (swigCMemOwn) {
-          swigCMemOwn = false;
-          milpcPINVOKE.Free(swigCPtr.Handle);
-        }
-        swigCPtr = new HandleRef(null, IntPtr.Zero);
-      }
-      GC.SuppressFinalize(this);
     }
   }
 
