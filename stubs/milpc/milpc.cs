@@ -2,6 +2,7 @@
 // functions, the TRACKOPT_ENABLE_* option bits and the global Options), working on the managed
 // engine state in milpcPINVOKE.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -185,9 +186,9 @@ public static class milpc {
   }
 
   /// <summary>
-  /// Registers a page picture with frame set FrameSetIdx (frame sets up to it are made as needed).
-  /// An empty FileName only makes the frame set (NFT-based tracking takes its pictures from the
-  /// options' NFTBasedDB). The sub-markers are copied.
+  /// Registers a page picture with frame set FrameSetIdx (frame sets up to it are made as needed),
+  /// decoding it. An empty FileName only makes the frame set (NFT-based tracking takes its pictures
+  /// from the options' NFTBasedDB). The sub-markers are copied.
   /// </summary>
   public static void MILThread_LoadFrame(int FrameSetIdx, string FileName, string RegionFileName, int CubeFaceIdx, int Threshold, bool IsPoster, bool IsAsset, vecSubMarker SubMarkers) {
     if (FrameSetIdx < 0) throw new ArgumentOutOfRangeException("FrameSetIdx", FrameSetIdx, "frame set index must not be negative");
@@ -196,7 +197,7 @@ public static class milpc {
     if (string.IsNullOrEmpty(FileName)) return;
     milpcPage page = new milpcPage {
       Path = FileName, Region = RegionFileName, CubeFaceIdx = CubeFaceIdx, Threshold = Threshold,
-      IsPoster = IsPoster, IsAsset = IsAsset
+      IsPoster = IsPoster, IsAsset = IsAsset, Picture = e.Picture(FileName)
     };
     if (SubMarkers != null) {
       for (int n = 0; n < SubMarkers.Count; n++) {
@@ -232,7 +233,9 @@ public static class milpc {
 
   /// <summary>
   /// Processes one camera frame when the engine runs with frame tracking on (IsNew true, one
-  /// result per registered frame set, in frame-set order); otherwise IsNew is false.
+  /// result per registered frame set, in frame-set order); otherwise IsNew is false. Each frame set
+  /// finds the picture of its own that the camera picture matches; recognition and QR/barcode
+  /// decoding, while they run, read the same picture.
   /// </summary>
   public static void MILThread_RequestImg(milTrackResults Results) {
     milpcEngine e = E;
@@ -240,16 +243,25 @@ public static class milpc {
       Results.IsNew = false;
       return;
     }
-    if (milpcPINVOKE.CameraPicture != null) {
-      throw new NotImplementedException("milpc stand-in: tracking a camera picture (page matching, QR/barcode decoding, recognition) is later work");
-    }
-    // The camera sees nothing, so nothing is found.
+    // No picture, or a file that holds none: the camera sees nothing, so nothing is found.
+    milpcPicture seen = milpcPINVOKE.CameraPicture == null ? null : milpcPicture.Load(milpcPINVOKE.CameraPicture);
+    float[] grey = seen == null ? null : seen.Grey(0f, 0f, 1f, 1f);
+    milpcTrackOptionsState opts = milpcPINVOKE.GlobalOptions;
     Results.IsNew = true;
     Results.Vec.Clear();
-    for (int n = 0; n < e.FrameSets.Count; n++) Results.Vec.Add(new milFrameSetResult());
-    Results.RecognitionID = -1;
+    for (int n = 0; n < e.FrameSets.Count; n++) Results.Vec.Add(FindFrameSet(e, n, milpcPicture.Best(grey, Targets(e, n, opts))));
+    milpcTarget recognised = e.RunRecognition ? milpcPicture.Best(grey, Listed(e, opts.Recognizer.Pictures)) : null;
+    Results.RecognitionID = recognised == null ? -1 : recognised.PageIdx;
     Results.QRID.Clear();
     Results.BarcodeID.Clear();
+    if (seen != null && (e.RunQRDecode || e.RunBarcodeDecode)) {
+      bool qr;
+      string code = seen.Code(out qr);
+      vecUChar id = qr ? Results.QRID : Results.BarcodeID;
+      if (code != null && (qr ? e.RunQRDecode : e.RunBarcodeDecode)) {
+        foreach (byte b in Encoding.UTF8.GetBytes(code)) id.Add(b);
+      }
+    }
     Results.VidReg.Clear();
     Results.Faces.Results.Clear();
     Results.GyroStabDisplacement = new milPoint3D();
@@ -257,8 +269,57 @@ public static class milpc {
     Results.Face3D.Found = false;
     // A requested pose calibration completes with this frame; the calibration in effect stays
     // the result (MILThread_GetCalibTransform).
-    milpcTrackOptionsState opts = milpcPINVOKE.GlobalOptions;
     if (opts.PoseCalibration) opts.PoseCalibration = false;
+  }
+
+  /// <summary>
+  /// What frame set n looks for: its pages (the sub-markers' parts of them where they have them),
+  /// or, for frame set 0 while NFT-based tracking is on, the NFT-based database's pictures.
+  /// </summary>
+  private static IEnumerable<milpcTarget> Targets(milpcEngine e, int n, milpcTrackOptionsState opts) {
+    if (n == 0 && opts.TrackBit(TRACKOPT_ENABLE_TRACK_NFT_BASED)) return Listed(e, opts.NFTBasedDB.Entries.ConvertAll(x => x.Path));
+    List<milpcTarget> targets = new List<milpcTarget>();
+    List<milpcPage> pages = e.FrameSets[n].Pages;
+    for (int p = 0; p < pages.Count; p++) {
+      if (pages[p].SubMarkers.Count == 0) targets.Add(new milpcTarget { Picture = pages[p].Picture, PageIdx = p, CubeFaceIdx = pages[p].CubeFaceIdx });
+      foreach (tellalorSubMarker s in pages[p].SubMarkers) {
+        targets.Add(new milpcTarget { Picture = pages[p].Picture, X = s.roiX, Y = s.roiY, Width = s.roiWidth, Height = s.roiHeight, PageIdx = s.pageIndex, CubeFaceIdx = pages[p].CubeFaceIdx });
+      }
+    }
+    return targets;
+  }
+
+  /// <summary>
+  /// Whole pictures, each reporting its place in the list as its index.
+  /// </summary>
+  private static IEnumerable<milpcTarget> Listed(milpcEngine e, List<string> paths) {
+    for (int i = 0; i < paths.Count; i++) yield return new milpcTarget { Picture = e.Picture(paths[i]), PageIdx = i };
+  }
+
+  /// <summary>
+  /// The result of frame set n, found when a target matched. The found part faces the camera
+  /// square-on and upright (no rotation: its x right, y down as the camera's), centred on its axis at the distance at which its width fills the camera
+  /// picture's width across the screen (the focal length being the camera width, as
+  /// MILThread_GetProjection has it); tracker units are the picture's pixels. Each cube face takes
+  /// the pose of the face seen, which is the one on top.
+  /// </summary>
+  private static milFrameSetResult FindFrameSet(milpcEngine e, int n, milpcTarget found) {
+    milFrameSetResult r = new milFrameSetResult();
+    if (found == null) return r;
+    int width = Math.Max(1, (int)(found.Picture.Width * found.Width)), height = Math.Max(1, (int)(found.Picture.Height * found.Height));
+    bool portrait = e.Orientation == milOrientiation.MIL_ORI_PORTRAIT || e.Orientation == milOrientiation.MIL_ORI_PORTRAIT_UPSIDE_DOWN;
+    double z = (double)width * e.Width / (portrait ? Math.Min(e.Width, e.Height) : Math.Max(e.Width, e.Height));
+    r.FoundFlag = true;
+    r.PageIdx = found.PageIdx;
+    r.MarkerSize.Add(new milSize { Width = width, Height = height });
+    r.FrameT = new milPose { Pos = new milPoint3D { Z = z }, Rot = new milQuaternion { r = 1.0 } };
+    foreach (milpcPage page in e.FrameSets[n].Pages) r.MarkerT.Add(r.FrameT);
+    r.MarkerEvents.TopFace = found.CubeFaceIdx;
+    // The corners as the camera projects them, in camera pixels: top left first, clockwise.
+    double u = e.Width * width / 2.0 / z, v = e.Width * height / 2.0 / z;
+    int[] sx = { -1, 1, 1, -1 }, sy = { -1, -1, 1, 1 };
+    for (int c = 0; c < 4; c++) r.Corners.Add(new milPoint2D { x = e.Width / 2.0 + sx[c] * u, y = e.Height / 2.0 + sy[c] * v });
+    return r;
   }
 
   /// <summary>

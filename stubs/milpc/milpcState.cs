@@ -133,6 +133,7 @@ internal sealed class milpcPage {
   internal string Path, Region;
   internal int CubeFaceIdx, Threshold;
   internal bool IsPoster, IsAsset;
+  internal milpcPicture Picture;
   internal readonly List<tellalorSubMarker> SubMarkers = new List<tellalorSubMarker>();
 }
 
@@ -178,6 +179,16 @@ internal sealed class milpcEngine {
   internal readonly List<milpcFrameSet> FrameSets = new List<milpcFrameSet>();
   internal float[] Calibration = Identity();
   internal IntPtr OptionsHandle;
+  private readonly Dictionary<string, milpcPicture> pictures = new Dictionary<string, milpcPicture>();
+
+  /// <summary>
+  /// The registered picture in the file, decoded once; null when there is none.
+  /// </summary>
+  internal milpcPicture Picture(string path) {
+    milpcPicture p;
+    if (!pictures.TryGetValue(path, out p)) pictures[path] = p = milpcPicture.Load(path);
+    return p;
+  }
 
   internal static float[] Identity() {
     float[] m = new float[16];
