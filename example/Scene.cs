@@ -30,13 +30,15 @@ namespace Example
                 prefabs = new Prefabs();
             }
             EngineHost.RegisterAsset("models/TestPrefab", prefabs.TestPrefab);
+            EngineHost.RegisterAsset("models/Model", prefabs.Model);
+            EngineHost.RegisterAsset("models/ModelTags", prefabs.ModelTags);
             EngineHost.LoadScene(() => BuildObjects(prefabs));
             return activity;
         }
 
         sealed class Prefabs
         {
-            public readonly GameObject SingleBook, OnLineButton, ScanDot, TestPrefab;
+            public readonly GameObject SingleBook, OnLineButton, ScanDot, TestPrefab, Model, ModelTags;
             public readonly GameObject[] OnlineButtons = new GameObject[5];
             public readonly GameObject[] CustomButtons = new GameObject[5];
 
@@ -65,6 +67,20 @@ namespace Example
                 ScanDot = Quad("ScanDot", null, "scandot");
                 TestPrefab = Quad("TestPrefab", null, "test");
                 TestPrefab.AddComponent<BoxCollider>();
+
+                // What a book's asset bundles may name: a model with no sounds or animations in
+                // its slots, and its model tags on the UI in pixels, tag N the button for mount N.
+                Model = new GameObject("Model");
+                Quad("Body", Model.transform, "model").AddComponent<BoxCollider>();
+                Child("modeltagmount1", Model.transform).transform.localPosition = new Vector3(0.5f, 0f, 0f);
+                SciencePublishAnimationEvent slots = Model.AddComponent<SciencePublishAnimationEvent>();
+                slots.animationObjects = slots.modelTagMounts = new GameObject[0];
+                slots.audios = new AudioSource[0];
+                ModelTags = new GameObject("ModelTags");
+                GameObject modelTag = Quad("modeltag1", ModelTags.transform, "modeltag");
+                modelTag.tag = "Click2DButton";
+                modelTag.transform.localScale = new Vector3(60f, 60f, 1f);
+                modelTag.AddComponent<BoxCollider>();
             }
 
             static GameObject Button(string name, bool audio)

@@ -112,6 +112,8 @@ public abstract class FingerGestures : MonoBehaviour
             break;
         case FingerPhase.Ended:
             if (OnFingerUp != null) OnFingerUp(finger.Index, position, Time.time - finger.StartTime);
+            // A drag or long press between taps ends their count.
+            if (finger.Dragging || finger.LongPressed) tapCount = 0;
             if (finger.Dragging)
             {
                 if (OnFingerDragEnd != null) OnFingerDragEnd(finger.Index, position);
