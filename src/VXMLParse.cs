@@ -98,17 +98,15 @@ public class VXMLParse : MonoBehaviour {
 					markerIdNames[k] = pageIdName;
 					Debug.Log(markerIdNames[k]);
 				}
+			}
 				
-				// markerIdNames[k] becomes non-null once a marker_id is seen. From then on, every
-				// later child of the same page re-enters this block. The pair is added and k
-				// advances once per such child, not once per page. Hashtable.Add throws if the
-				// same id value is added twice.
+				// Once all of the page's children are read, its page_index and marker_id pair is
+				// added and k advances to the next page, whatever the children's order.
 				if (markerIdNames[k] != null)
 				{
 					markerHash.Add(markerIdValues[k], markerIdNames[k]);
 					k++;
 				}
-			}
 		}
 		// Only the id values are sorted. Names are recovered through markerHash, so sorted
 		// position j maps to its marker name by value. This makes marker order ascending by the
