@@ -108,8 +108,10 @@ namespace Example
                     EngineHost.SetScreen(int.Parse(w[1], CultureInfo.InvariantCulture), int.Parse(w[2], CultureInfo.InvariantCulture), orientation);
                     break;
                 case "dump":
-                    GameObject root = GameObject.Find(w[1]);
-                    if (root == null) output.WriteLine("no object " + w[1]);
+                    // The object's name is the rest of the line, e.g. Main Camera.
+                    string name = line.Trim().Substring(w[0].Length).Trim();
+                    GameObject root = GameObject.Find(name);
+                    if (root == null) output.WriteLine("no object " + name);
                     else Dump(root.transform, 0, output);
                     break;
                 default:

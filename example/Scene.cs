@@ -68,19 +68,32 @@ namespace Example
                 TestPrefab = Quad("TestPrefab", null, "test");
                 TestPrefab.AddComponent<BoxCollider>();
 
-                // What a book's asset bundles may name: a model with no sounds or animations in
-                // its slots, and its model tags on the UI in pixels, tag N the button for mount N.
+                // What a book's asset bundles may name: a model and its model tags on the UI in
+                // pixels, tag N the button for mount N. ControlSciencePublishAnimationEvent gives
+                // tags 2 and 3 the slots 0 and 1: the mounts, each with its sound and a looping
+                // "button" animation.
                 Model = new GameObject("Model");
                 Quad("Body", Model.transform, "model").AddComponent<BoxCollider>();
-                Child("modeltagmount1", Model.transform).transform.localPosition = new Vector3(0.5f, 0f, 0f);
                 SciencePublishAnimationEvent slots = Model.AddComponent<SciencePublishAnimationEvent>();
-                slots.animationObjects = slots.modelTagMounts = new GameObject[0];
-                slots.audios = new AudioSource[0];
+                slots.animationObjects = new GameObject[0];
+                slots.modelTagMounts = new GameObject[2];
+                slots.audios = new AudioSource[2];
                 ModelTags = new GameObject("ModelTags");
-                GameObject modelTag = Quad("modeltag1", ModelTags.transform, "modeltag");
-                modelTag.tag = "Click2DButton";
-                modelTag.transform.localScale = new Vector3(60f, 60f, 1f);
-                modelTag.AddComponent<BoxCollider>();
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject mount = Child("modeltagmount" + (i + 2), Model.transform);
+                    mount.transform.localPosition = new Vector3(0.5f - i, 0f, 0f);
+                    mount.AddComponent<Animation>().AddClip(new AnimationClip { wrapMode = WrapMode.Loop }, "button");
+                    slots.modelTagMounts[i] = mount;
+                    slots.audios[i] = mount.AddComponent<AudioSource>();
+                    slots.audios[i].playOnAwake = false;
+                    slots.audios[i].clip = AudioClip.Create("modeltag" + (i + 2), 44100, 1, 44100, false);
+                    GameObject modelTag = Quad("modeltag" + (i + 2), ModelTags.transform, "modeltag");
+                    modelTag.tag = "Click2DButton";
+                    modelTag.transform.localPosition = new Vector3(100f * i, 0f, 0f);
+                    modelTag.transform.localScale = new Vector3(60f, 60f, 1f);
+                    modelTag.AddComponent<BoxCollider>();
+                }
             }
 
             static GameObject Button(string name, bool audio)

@@ -44,9 +44,11 @@ public class TrackerEvents : MonoBehaviour {
 		if (WhenMarkerAppear != null) WhenMarkerAppear(Marker);
 	}
 
+	// Hides what is left on the marker after the handlers ran, so a model they take off it (the
+	// 4D experience mode) stays shown.
 	public void MarkerDisappearEvent(ref TrackerMarker Marker) {
-		GameUtils.SetVisible(Marker.transform, false);
 		if (WhenMarkerDisappear != null) WhenMarkerDisappear(Marker);
+		GameUtils.SetVisible(Marker.transform, false);
 	}
 
 	public void MarkerPreAppearEvent(ref TrackerMarker Marker) {
