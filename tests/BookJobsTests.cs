@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using Example;
 using UnityEngine;
 using Xunit;
 
@@ -37,16 +36,8 @@ namespace Tests
         {
             page1 = WritePng(name + "/markers/page1" + suffix, 96, 64, Color.black);
             page2 = WritePng(name + "/markers/page2" + suffix, 96, 64, Color.white);
-            Text(name + "/others/config.xml", config);
+            WriteText(name + "/others/config.xml", config);
             EngineHost.Step();
-        }
-
-        // A text file in the app root.
-        void Text(string relativePath, string text)
-        {
-            string path = Path.Combine(AppRoot, relativePath);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
         }
 
         // The book above loaded, not the first time; the host's calls so far cleared.
@@ -60,13 +51,6 @@ namespace Tests
             Host.Calls.Clear();
         }
 
-        // The page in view (null: none) for some frames.
-        static void See(string page, int frames)
-        {
-            milpcPINVOKE.CameraPicture = page;
-            EngineHost.Step(frames);
-        }
-
         static string[] MarkerNames()
         {
             return Array.ConvertAll(GameObject.FindGameObjectsWithTag("TrackMarker").Last().GetComponent<TrackerMarker>().Markers, m => Path.GetFileName(m.Name));
@@ -78,8 +62,7 @@ namespace Tests
         // type, id and url, then that point with the origin top left.
         void TapAndCheckClick(string button, string expected, int frames = 0)
         {
-            Vector3 point = Camera.main.WorldToScreenPoint(GameObject.Find(button).transform.position);
-            Commands.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y), Host, null);
+            Vector3 point = Tap(Camera.main, GameObject.Find(button).transform.position);
             EngineHost.Step(frames);
             string[] click = Host.Calls.Last(c => c.StartsWith("MsgBtnClick(")).TrimEnd(')').Substring(12).Split(", ");
             Assert.Equal(expected, string.Join(", ", click.Take(3)));
@@ -155,7 +138,7 @@ namespace Tests
             Assert.Equal(new[] { "MsgSetCurMarkerIndex(0)", "MsgRemoveScanView()", "MsgBtnClick(3, link1, , 320, 480)" }, Host.Calls);
 
             // With a custom button on page 1 the page has two buttons and runs nothing.
-            Text("book/customBtn/1.json", "{\"btns\":[{\"btn_x\":0,\"btn_y\":0,\"actionId\":\"c1\",\"type\":1,\"url\":\"u\"}]}");
+            WriteText("book/customBtn/1.json", "{\"btns\":[{\"btn_x\":0,\"btn_y\":0,\"actionId\":\"c1\",\"type\":1,\"url\":\"u\"}]}");
             See(null, 7);
             Host.Calls.Clear();
             See(page1, 2);
@@ -190,7 +173,7 @@ namespace Tests
         [Fact]
         public void TappingAButtonSendsItsClickPlaysItsRecordAnimationOrLoadsItsModel()
         {
-            Text("book/box.model", "node 1 0 3 box\n");
+            WriteText("book/box.model", "node 1 0 3 box\n");
             Load();
             See(page2, 4);
             TapAndCheckClick("videovideo2", "0, video2, ");
@@ -210,7 +193,7 @@ namespace Tests
         public void CustomButtonsComeFromJsonWithTheirUrlAndMarkerPathsFromMarkerJson()
         {
             Load();
-            Text("book/customBtn/2.json", "{\"btns\":[{\"btn_x\":0,\"btn_y\":0.4,\"actionId\":\"c1\",\"type\":4,\"url\":\"http://c/1\"}]}");
+            WriteText("book/customBtn/2.json", "{\"btns\":[{\"btn_x\":0,\"btn_y\":0.4,\"actionId\":\"c1\",\"type\":4,\"url\":\"http://c/1\"}]}");
             See(page2, 4);
             Game.SendMessage("WhenSwitchOnLineToOffline");
             EngineHost.Step();
@@ -226,7 +209,7 @@ namespace Tests
             Assert.Equal(Vector3.zero, custom.localScale);
 
             // The marker paths in markerpath.json are tracked in the file's order.
-            Text("book/others/markerpath.json", "{\"1\":\"" + page2 + "\",\"2\":\"" + page1 + "\"}");
+            WriteText("book/others/markerpath.json", "{\"1\":\"" + page2 + "\",\"2\":\"" + page1 + "\"}");
             Game.SendMessage("ReadMarkerPathFromMarkerJson", "book");
             EngineHost.Step();
             Assert.Equal(new[] { "page2.jpg", "page1.jpg" }, MarkerNames());

@@ -1,7 +1,5 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using Example;
 using UnityEngine;
 using Xunit;
 
@@ -34,29 +32,11 @@ namespace Tests
             page1 = WritePng(book + "/markers/page1.jpg", 96, 64, Color.black);
             page2 = WritePng(book + "/markers/page2.jpg", 96, 64, Color.white);
             string[] all = new[] { "others/config.xml", "<book><marker><id>page1</id></marker><marker><id>page2</id></marker>" + config + "</book>" }.Concat(files).ToArray();
-            for (int i = 0; i < all.Length; i += 2)
-            {
-                string path = Path.Combine(AppRoot, book, all[i]);
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllText(path, all[i + 1]);
-            }
+            for (int i = 0; i < all.Length; i += 2) WriteText(Path.Combine(book, all[i]), all[i + 1]);
             MXRSDKFunction.isFirstEnterUnity = false;
             EngineHost.Step();
             GameObject.Find("Game").SendMessage("LoadBookMarker", book);
             EngineHost.Step();
-        }
-
-        // The page in view (null: none) for some frames.
-        protected static void See(string page, int frames)
-        {
-            milpcPINVOKE.CameraPicture = page;
-            EngineHost.Step(frames);
-        }
-
-        protected void Tap(Camera camera, Vector3 position)
-        {
-            Vector3 point = camera.WorldToScreenPoint(position);
-            Commands.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y), Host, null);
         }
 
         protected static Transform LoadModel { get { return GameObject.Find("LoadModel").transform; } }

@@ -142,9 +142,7 @@ namespace Tests
         [Fact]
         public void TapOnAPageButtonSendsItsActionWithTheButtonsScreenPoint()
         {
-            string others = Path.Combine(AppRoot, "book", "others");
-            Directory.CreateDirectory(others);
-            File.WriteAllText(Path.Combine(others, "config.xml"),
+            WriteText("book/others/config.xml",
                 "<config><action><action_id>12</action_id><events><list><event><action><parameters><video_id>v1</video_id></parameters></action></event></list></events></action>" +
                 "<video><id>v1</id><path>/videos/v1.mp4</path></video></config>");
             Run("send Game LoadBookMarker book");
@@ -154,8 +152,7 @@ namespace Tests
             Sdk.ShowOnLineButton(0.5f, 0.5f, "12", 0, false, string.Empty);
             EngineHost.Step(2);
 
-            Vector3 point = Camera.main.WorldToScreenPoint(GameObject.Find("video12").transform.position);
-            Run("tap {0} {1}", point.x, point.y);
+            Vector3 point = Tap(Camera.main, GameObject.Find("video12").transform.position);
             string click = Assert.Single(Host.Calls, c => c.StartsWith("MsgBtnClick("));
             string[] parts = click.TrimEnd(')').Split(", ");
             Assert.Equal(new[] { "MsgBtnClick(0", "12", "" }, parts.Take(3));

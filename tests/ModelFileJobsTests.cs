@@ -58,14 +58,13 @@ skin 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0
         public ModelFileJobsTests()
         {
             WritePng("book/skin.png", 4, 2, Color.red);
-            File.WriteAllText(Path.Combine(AppRoot, "book/bear.model"), Model);
+            WriteText("book/bear.model", Model);
         }
 
         [Fact]
         public void PageWithAModelActionShowsTheModelPlayingItsClip()
         {
-            Directory.CreateDirectory(Path.Combine(AppRoot, "book/others"));
-            File.WriteAllText(Path.Combine(AppRoot, "book/others/config.xml"), @"<book>
+            WriteText("book/others/config.xml", @"<book>
 <marker><id>page1</id></marker>
 <action><id>b1</id><action_type>DE_ACTION_3D_BUTTON</action_type><parameters><marker_id>page1</marker_id></parameters></action>
 <touch_button_event><action_id>b1</action_id><parameters><events><event><action><id>e1</id><action_type>DE_ACTION_3D_MODEL</action_type>

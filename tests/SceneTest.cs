@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Example;
 using UnityEngine;
@@ -42,6 +43,31 @@ namespace Tests
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, texture.EncodeToPNG());
             return path;
+        }
+
+        // A text file in the app root.
+        protected string WriteText(string relativePath, string text)
+        {
+            string path = Path.Combine(AppRoot, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        // What the camera sees from now on (null: nothing), then some frames.
+        protected static void See(string picture, int frames = 0)
+        {
+            milpcPINVOKE.CameraPicture = picture;
+            EngineHost.Step(frames);
+        }
+
+        // A tap typed as the example's command at the screen point of a world position through the
+        // camera; that point.
+        protected Vector3 Tap(Camera camera, Vector3 position)
+        {
+            Vector3 point = camera.WorldToScreenPoint(position);
+            Commands.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", point.x, point.y), Host, null);
+            return point;
         }
 
         // Equal within the engine's float tolerance.

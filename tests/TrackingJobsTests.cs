@@ -37,11 +37,6 @@ namespace Tests
             return Write(relativePath, rgba, 100, 50);
         }
 
-        static void See(string picture)
-        {
-            milpcPINVOKE.CameraPicture = picture;
-        }
-
         // A marker of the type over the pictures, registered by ActiveMarker, with a "Plane" child;
         // the book's own page control is left out.
         TrackerMarker Register(TrackerMarker.Marker_Type type, params string[] pictures)
@@ -62,8 +57,7 @@ namespace Tests
         {
             Grey("book/markers/page1.jpg", 0);
             string page2 = Grey("book/markers/page2.jpg", 200);
-            Directory.CreateDirectory(Path.Combine(AppRoot, "book/others"));
-            File.WriteAllText(Path.Combine(AppRoot, "book/others/config.xml"), "<book><marker><id>page1</id></marker><marker><id>page2</id></marker></book>");
+            WriteText("book/others/config.xml", "<book><marker><id>page1</id></marker><marker><id>page2</id></marker></book>");
             Globals.TrackEvents.Magnifiers = new[] { new TrackerEvents.Magnifier { Rect = new Rect(0f, 0f, Screen.width, Screen.height), Index = 3 } };
             List<string> events = new List<string>();
             TrackerEvents.MarkerEvent appear = m => events.Add("appear " + m.Index), disappear = m => events.Add("disappear");
