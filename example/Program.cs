@@ -14,11 +14,12 @@ namespace Example
         {
             if (args.Length < 1)
             {
-                Console.Error.WriteLine("usage: Example <app root folder> [--gyro]");
+                Console.Error.WriteLine("usage: Example <app root folder> [--gyro] [--cameras <name>,<name>...]");
                 return 2;
             }
             bool gyro = Array.IndexOf(args, "--gyro") >= 0;
-            HostActivity activity = Scene.Build(Path.GetFullPath(args[0]), gyro, Console.Out);
+            int cameras = Array.IndexOf(args, "--cameras");
+            HostActivity activity = Scene.Build(Path.GetFullPath(args[0]), gyro, Console.Out, cameras >= 0 && cameras + 1 < args.Length ? args[cameras + 1].Split(',') : null);
             string line;
             while ((line = Console.In.ReadLine()) != null)
             {

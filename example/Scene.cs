@@ -1,6 +1,7 @@
 // The host's part: builds the scene the scripts expect, as the Unity project's scene and prefabs
 // hold it: GameGlobal's objects, the main camera with its components, the UI camera with the scan
 // frame and the model tag parent, the tracker objects, the prefabs and blank placeholder textures.
+using System.Collections.Generic;
 using System.IO;
 using com.tellalor.iyike.constant;
 using com.unity3d.player;
@@ -14,11 +15,13 @@ namespace Example
         // colliders.
         static readonly Vector3 UIOrigin = new Vector3(10000f, 0f, 0f);
 
-        // Empties the world and the tracker, points the app root at appRoot and builds the scene.
-        public static HostActivity Build(string appRoot, bool gyro, TextWriter output)
+        // Empties the world and the tracker, points the app root at appRoot, attaches the named
+        // cameras (null: one camera) and builds the scene.
+        public static HostActivity Build(string appRoot, bool gyro, TextWriter output, string[] cameras = null)
         {
             EngineHost.Reset();
             milpcPINVOKE.Reset();
+            if (cameras != null) milpcPINVOKE.CameraNames = new List<string>(cameras);
             EngineHost.SupportsGyroscope = gyro;
             TELLALORConstant.APP_ROOT_PATH = appRoot.EndsWith("/") ? appRoot : appRoot + "/";
             HostActivity activity = new HostActivity(output);
@@ -144,6 +147,7 @@ namespace Example
             game.AddComponent<TouchScreenGestures>();
             ButtonClickControl buttonClick = game.AddComponent<ButtonClickControl>();
             MoveButtonControl moveButton = game.AddComponent<MoveButtonControl>();
+            game.AddComponent<ResourceLoadModel>();
 
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -152,14 +153,10 @@ namespace Tests
         [Fact]
         public void KeyDLoadsAnotherCopyOfTheTestPrefab()
         {
-            new GameObject("loader").AddComponent<ResourceLoadModel>();
             EngineHost.Step();
-            EngineHost.KeyDown(KeyCode.D);
-            EngineHost.Step();
-            EngineHost.KeyUp(KeyCode.D);
-            EngineHost.Step();
-            EngineHost.KeyDown(KeyCode.D);
-            EngineHost.Step();
+            Commands.Run("key D", Host, null);
+            Commands.Run("key E", Host, null);
+            Commands.Run("key D", Host, null);
             Assert.Equal(2, Object.FindObjectsOfType<BoxCollider>().Count(c => c.name == "TestPrefab(Clone)"));
         }
 
@@ -279,39 +276,45 @@ namespace Tests
             Assert.True(parent != null);
         }
 
-        // A click in GUI coordinates, which start at the top left.
-        static void Click(float x, float y)
+        // The example started with two cameras, a one-page book loaded and its page before the
+        // camera, then the given commands; what it printed.
+        string RunExampleWithTwoCameras(string commands)
         {
-            EngineHost.MousePosition = new Vector3(x, Screen.height - y, 0f);
-            EngineHost.MouseButton(0, true);
-            EngineHost.Step();
-            EngineHost.MouseButton(0, false);
-            EngineHost.Step();
+            WritePng("book/markers/page1.jpg", 96, 64, Color.black);
+            WriteText("book/others/config.xml", "<book><marker><id>page1</id></marker></book>");
+            TextReader input = System.Console.In;
+            TextWriter output = System.Console.Out;
+            StringWriter printed = new StringWriter();
+            System.Console.SetIn(new StringReader("frames 1\nsend Game LoadBookMarker book\nwait 3\ncamera " + Path.Combine(AppRoot, "book/markers/page1.jpg") + "\nframes 5\n" + commands));
+            System.Console.SetOut(printed);
+            try
+            {
+                Program.Main(new[] { AppRoot, "--cameras", "Front,Back" });
+            }
+            finally
+            {
+                System.Console.SetIn(input);
+                System.Console.SetOut(output);
+            }
+            return printed.ToString();
         }
 
         [Fact]
-        public void CameraPickerChoosesAndSavesTheCamera()
+        public void CameraPickerHoldsTheTrackerUntilACameraIsChosenAndSaved()
         {
             string workingFolder = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(AppRoot);
             try
             {
-                milpcPINVOKE.CameraNames = new System.Collections.Generic.List<string> { "Front", "Back" };
-                VideoCamSelection picker = new GameObject("picker").AddComponent<VideoCamSelection>();
-                Assert.True(picker.SeveralVideoCamsDetected);
-                Click(300f, 115f);
-                // The list opens below the button; the second entry is picked.
-                Click(150f, 185f);
-                Assert.Equal(1, picker.SelectionIndex);
-                Assert.False(picker.SelectionDone);
-                Click(580f, 115f);
-                Assert.True(picker.SelectionDone);
+                // Nothing is found until the picker's button, the second row and Select are tapped;
+                // dumping no object marks the point in what is printed.
+                string[] printed = RunExampleWithTwoCameras("dump held\ntap 300 845\ntap 150 775\ntap 580 845\nframes 5\n").Split("no object held");
+                Assert.DoesNotContain("MsgSetCurMarkerIndex", printed[0]);
+                Assert.Contains("host: MsgSetCurMarkerIndex(0)", printed[1]);
                 Assert.Equal("Back", File.ReadAllText("VideoCamSelection.txt"));
 
                 // The saved choice is taken at once next time.
-                VideoCamSelection next = new GameObject("next").AddComponent<VideoCamSelection>();
-                Assert.True(next.SelectionDone);
-                Assert.Equal(1, next.SelectionIndex);
+                Assert.Contains("host: MsgSetCurMarkerIndex(0)", RunExampleWithTwoCameras(string.Empty));
             }
             finally
             {

@@ -1,6 +1,7 @@
 // Stand-in for the tracking SDK's native library milpc: what the tracker sees. A picture is decoded
 // with StbImageSharp and compared with others reduced to a small grey grid; QR codes and barcodes
-// are read from it with ZXing.Net.
+// are read from it with ZXing.Net. Pictures are compared whole: a page is found only when the camera
+// picture is the page itself, not a page drawn small inside a larger picture.
 using System;
 using System.Collections.Generic;
 using System.IO;
