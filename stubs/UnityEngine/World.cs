@@ -348,8 +348,10 @@ namespace UnityEngine
         // engine's state returns to its start.
         internal static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && ReferenceEquals(go.transform.parent, null)) DestroyNow(go);
+            // Found afresh each time: a script's OnDisable may move a child out to the root while its
+            // parent goes (GyroGameUpdate unparents the camera), and it goes too.
+            GameObject root;
+            while (!ReferenceEquals(root = objects.Find(go => !go.destroyed && ReferenceEquals(go.transform.parent, null)), null)) DestroyNow(root);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
