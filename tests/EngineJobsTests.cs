@@ -280,12 +280,12 @@ namespace Tests
         // camera, then the given commands; what it printed.
         string RunExampleWithTwoCameras(string commands)
         {
-            WritePng("book/markers/page1.jpg", 96, 64, Color.black);
+            string page = WritePng("book/markers/page1.jpg", 96, 64, Color.black);
             WriteText("book/others/config.xml", "<book><marker><id>page1</id></marker></book>");
             TextReader input = System.Console.In;
             TextWriter output = System.Console.Out;
             StringWriter printed = new StringWriter();
-            System.Console.SetIn(new StringReader("frames 1\nsend Game LoadBookMarker book\nwait 3\ncamera " + Path.Combine(AppRoot, "book/markers/page1.jpg") + "\nframes 5\n" + commands));
+            System.Console.SetIn(new StringReader("frames 1\nsend Game LoadBookMarker book\nwait 3\ncamera " + page + "\nframes 5\n" + commands));
             System.Console.SetOut(printed);
             try
             {
