@@ -111,7 +111,7 @@ public class TrackerManager : MonoBehaviour
 				// numFrameSet only grows for markers that are actually loaded, so frame-set
 				// indices stay contiguous and follow the order of MarkersList.
 				RegisterSingleMarker(ts[i],numFrameSet);
-				numFrameSet++;
+				numFrameSet = MarkersList.Count;
 				
 				if(ts[i].name == "SingleNFTVideo")
 				{
@@ -673,9 +673,9 @@ public class TrackerManager : MonoBehaviour
 						tmpynew /= 4;
 						Marker.Pos2D.x = tmpxnew;
 						Marker.Pos2D.y = tmpynew;
+						Marker.Pos2D.x = (Marker.Pos2D.x / VideoCam.Width * Screen.width);
+						Marker.Pos2D.y = (Marker.Pos2D.y / VideoCam.Height * Screen.height);
 					}
-					Marker.Pos2D.x = (Marker.Pos2D.x / VideoCam.Width * Screen.width);
-					Marker.Pos2D.y = (Marker.Pos2D.y / VideoCam.Height * Screen.height);
 					// Magnifier
 					for (int j = 0; j < Globals.TrackEvents.Magnifiers.Length; j++)
 					{

@@ -15,7 +15,7 @@ public class VideoCam : MonoBehaviour {
 	public static int Height;
 	public static int TexWidth;
 	public static int TexHeight;
-	public static bool Stop = false;
+	public static bool Stop = true;
 	
 	public Texture2D m_Texture;
 	public Material mat1;
@@ -239,6 +239,7 @@ public class VideoCam : MonoBehaviour {
 					// A new recognition ID is reported only after it holds across about five
 					// further frames in a row; any other ID restarts the count.
 					if (id >= 0) {
+						recognitionLostCount = 0;
 						Globals.TrackEvents.PreReadRecognitionEvent(id);
 						if (recognitionIDTemp != id) {
 							recognitionIDTemp = id;
@@ -262,7 +263,7 @@ public class VideoCam : MonoBehaviour {
 						if (recognitionLostCount >= Face3DDelayMax) {
 							recognitionLostCount = 0;
 							if (recognitionIDTemp >= 0) {
-								Globals.TrackEvents.ReadRecognitionLostEvent(id);
+								Globals.TrackEvents.ReadRecognitionLostEvent(recognitionIDTemp);
 								Debug.Log("===recognitionIDValue==false="+recognitionIDValue);
 								recognitionTrackCount = 0;
 								// With id negative here, both values go back to their unset state,
@@ -352,9 +353,9 @@ public class VideoCam : MonoBehaviour {
 			            // because the tracker's Y runs the other way.
 			            Vector3 fp = new Vector3((float)Face3D.Pos.X / 50.0f, -(float)Face3D.Pos.Y / 50.0f, (float)Face3D.Pos.Z / 50.0f);
 			            Vector3 re = new Vector3((float)Face3D.Face3DPts[4].X / 50.0f, -(float)Face3D.Face3DPts[4].Y / 50.0f, (float)Face3D.Face3DPts[4].Z / 50.0f);
-			            Vector3 le = new Vector3((float)Face3D.Face3DPts[9].X / 50.0f, -(float)Face3D.Face3DPts[9].Y / 50.0f, (float)Face3D.Face3DPts[4].Z / 50.0f);
-			            Vector3 mo = new Vector3((float)Face3D.Face3DPts[24].X / 50.0f, -(float)Face3D.Face3DPts[24].Y / 50.0f, (float)Face3D.Face3DPts[4].Z / 50.0f);
-			            Vector3 no = new Vector3((float)Face3D.Face3DPts[28].X / 50.0f, -(float)Face3D.Face3DPts[28].Y / 50.0f, (float)Face3D.Face3DPts[4].Z / 50.0f);
+			            Vector3 le = new Vector3((float)Face3D.Face3DPts[9].X / 50.0f, -(float)Face3D.Face3DPts[9].Y / 50.0f, (float)Face3D.Face3DPts[9].Z / 50.0f);
+			            Vector3 mo = new Vector3((float)Face3D.Face3DPts[24].X / 50.0f, -(float)Face3D.Face3DPts[24].Y / 50.0f, (float)Face3D.Face3DPts[24].Z / 50.0f);
+			            Vector3 no = new Vector3((float)Face3D.Face3DPts[28].X / 50.0f, -(float)Face3D.Face3DPts[28].Y / 50.0f, (float)Face3D.Face3DPts[28].Z / 50.0f);
 			            // The i and k parts are negated, which mirrors the rotation into Unity's
 			            // handedness along with Y.
 			            Quaternion fq = new Quaternion((float)Face3D.Rot.r, -(float)Face3D.Rot.i, (float)Face3D.Rot.j, -(float)Face3D.Rot.k);
@@ -388,6 +389,7 @@ public class VideoCam : MonoBehaviour {
 			
 			            GameUtils.SetFace3DObjectsVisible(true);
 						Face3DFound = true;
+						Face3DDelayTimer = 0;
 			        } else if ((Face3D.Found == false) && (Face3DFound == true) && (Face3DDelayTimer < Face3DDelayMax)) {
 			        	Face3DDelayTimer++;
 					} else if (Face3DFound == true) {
@@ -419,6 +421,11 @@ public class VideoCam : MonoBehaviour {
 	{
 	}
 
+	private void OnDestroy()
+	{
+		MarkerInPaintHandle.Free();
+	}
+
 	/// <summary>
 	/// Waits for the current tracking pass to end before disabling the tracker, then raises
 	/// WhenCameraStop.
@@ -448,7 +455,7 @@ public class VideoCam : MonoBehaviour {
 				// Unregistered marker objects should be hidden by default.
 				if (mr.LoadMarker) {
 					Globals.TrackMgr.RegisterSingleMarker(mr, i);
-					++i;
+					i = Globals.TrackMgr.MarkersList.Count;
 				} else {
 					GameUtils.SetVisible(mr.transform, false);
 				}

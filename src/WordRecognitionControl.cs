@@ -90,7 +90,7 @@ public class WordRecognitionControl : MonoBehaviour
 	{
 		// While a model is shown, losing the page keeps the current marker. Otherwise markerId
 		// goes back to -1, so the next hit on the same page counts as new.
-		if (!isShowModel) {
+		if (!isShowModel && dreamBookMode.Equals (DreamBookModes.WordRecognitionMode)) {
 			GameInteraction.MsgSetCurMarkerIndex (-1);
 			GameInteraction.MsgShowScanView ();
 			markerId = -1;

@@ -232,11 +232,14 @@ namespace Tests
                 Assert.Empty(read);
                 EngineHost.Step();
                 Assert.Equal(new[] { 1 }, read);
+                // Lost after twenty missed frames in a row, with the ID lost.
+                See(null, 10);
+                See(b, 1);
                 See(null);
                 EngineHost.Step(20);
                 Assert.Empty(lost);
                 EngineHost.Step();
-                Assert.Equal(new[] { -1 }, lost);
+                Assert.Equal(new[] { 1 }, lost);
             }
             finally
             {
@@ -306,6 +309,59 @@ namespace Tests
                 VideoCam.WhenCameraStop -= onStop;
                 VideoCam.Run = true;
             }
+        }
+
+        [Fact]
+        public void StopCameraEndsWhenVideoCamNeverTracks()
+        {
+            // Stop as at the app's start (read from a fresh load of the scripts), before any
+            // tracking pass; the tracker runs its own thread.
+            Type fresh = new System.Runtime.Loader.AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(VideoCam).Assembly.Location).GetType("VideoCam");
+            VideoCam.Stop = (bool)fresh.GetField("Stop").GetValue(null);
+            Tracker.TMode = ThreadMode.THREAD_MULTI;
+            bool stopped = false;
+            VideoCam.SDKEvent onStop = () => stopped = true;
+            VideoCam.WhenCameraStop += onStop;
+            try
+            {
+                EngineHost.Step();
+                Tracker.StartCoroutine(VideoCam.StopCamera());
+                EngineHost.Step(4);
+                Assert.True(stopped);
+            }
+            finally
+            {
+                VideoCam.WhenCameraStop -= onStop;
+                VideoCam.Run = true;
+            }
+        }
+
+        [Fact]
+        public void ADisabledMarkerTakesNoFrameSetFromTheMarkersAfterIt()
+        {
+            string page = Grey("page.png", 200);
+            GameObject.Find("Game").GetComponent<GameControl>().enabled = false;
+            GameObject tracker = GameObject.Find("Tracker");
+            UnityEngine.Object.Destroy(tracker.GetComponent<TrackerManager>());
+            EngineHost.Step();
+            TrackerMarker[] markers = new TrackerMarker[2];
+            for (int i = 0; i < 2; i++)
+            {
+                markers[i] = new GameObject("marker" + i).AddComponent<TrackerMarker>();
+                markers[i].MarkerType = TrackerMarker.Marker_Type.NFT_POSTER;
+                markers[i].Markers = new[] { new TrackerMarker.Marker { Name = page } };
+            }
+            markers[0].enabled = false;
+            tracker.AddComponent<TrackerManager>();
+            See(page, 2);
+            Assert.True(markers[1].Visible);
+            // StartCamera registers them the same way.
+            Tracker.StartCoroutine(VideoCam.StopCamera());
+            EngineHost.Step(4);
+            VideoCam.StartCamera();
+            EngineHost.Step(2);
+            Assert.Same(markers[1], Tracker.MarkersList[0]);
+            NoScriptErrors();
         }
 
         [Fact]
