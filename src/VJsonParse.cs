@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 ///<summary>
 ///科普类型(VPNType == VPN_CUSTOM)的资源Json解析类
@@ -27,11 +28,12 @@ public class VJsonParse : MonoBehaviour {
 	public int ReadCustomButtonsCount(string bookName, int markerIdValue){
 		// The path is built from the SDK root, the resource dir, the book and
 		// "/customBtn/<markerId>.json". A missing file counts as 0 buttons. A file without "btns"
-		// throws, and the reader is never closed.
+		// throws.
 		string path = (MXRSDKFunction.appPath + MXRSDKFunction.defaultResourcePath + bookName + "/customBtn/" + markerIdValue + ".json");
 		if(File.Exists(path)){
 			StreamReader sr = new StreamReader(path);
 			string text = sr.ReadToEnd();
+			sr.Close();
 			Dictionary<string, object> dic = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 			List<object> list = dic["btns"] as List<object>;
 			int buttonCount = list.Count;
@@ -54,6 +56,7 @@ public class VJsonParse : MonoBehaviour {
 		if(File.Exists(customFilePath)){
 			StreamReader sr = new StreamReader(customFilePath);
 			string text = sr.ReadToEnd();
+			sr.Close();
 			Dictionary<string, object> dic = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 			List<object> list = dic["btns"] as List<object>;
 			int buttonCount = list.Count;
@@ -61,10 +64,9 @@ public class VJsonParse : MonoBehaviour {
 			#region 创建当前Marker上的所有按钮
 			for(int j = 0; j < list.Count; j++){
 				Dictionary<string, object> dicCh = list[j] as Dictionary<string, object>;
-				// float.Parse depends on the current culture, so coordinates like "0.5" can fail
-				// on locales that use a comma as the decimal separator.
-				float posX = float.Parse(dicCh["btn_x"].ToString());
-				float posY = float.Parse(dicCh["btn_y"].ToString());
+				// Coordinates are dot-decimal, numbers or text, whatever the device's locale.
+				float posX = Convert.ToSingle(dicCh["btn_x"], CultureInfo.InvariantCulture);
+				float posY = Convert.ToSingle(dicCh["btn_y"], CultureInfo.InvariantCulture);
 				string buttonValue = dicCh["actionId"].ToString();
 				// Types in the JSON are 1-based and are shifted to the 0-based codes used by the
 				// click handler, so a JSON type of 1 becomes video (0).
@@ -88,6 +90,7 @@ public class VJsonParse : MonoBehaviour {
 		if(File.Exists(customFilePath)){
 			StreamReader sr = new StreamReader(customFilePath);
 			string text = sr.ReadToEnd();
+			sr.Close();
 			Dictionary<string, object> dic = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 			List<object> list = dic["btns"] as List<object>;
 			for(int j = 0; j < list.Count; j++){
@@ -113,6 +116,7 @@ public class VJsonParse : MonoBehaviour {
 		if(File.Exists(markerJsonPath)){
 			StreamReader sr = new StreamReader (markerJsonPath);
 			string text = sr.ReadToEnd ();
+			sr.Close ();
 			Dictionary<string, object> dic = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 			// The array is sized to every entry, but only values containing "marker" are filled in
 			// order. Any trailing slots stay null when passed on. Values must be strings, or the

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Xml.Serialization;
 using System;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -133,7 +134,7 @@ public class VXMLParse : MonoBehaviour {
     public void ReadMarkerPathFromNewXML(string bookName)
     {
 		// The suffix comes from whichever extension the markers folder actually holds, upper-case
-		// checked first. If neither is found, the returned message text is appended as the suffix.
+		// checked first. If neither is found, the suffix is empty.
 		string suffixName = CheckUpperOrLower(bookName);
 		Debug.Log(suffixName);
 		bookGUID = bookName;
@@ -259,12 +260,14 @@ public class VXMLParse : MonoBehaviour {
 				return ".jpg";
 			}
 			else{
-				return "no jpg or JPG";
+				Debug.Log("no jpg or JPG");
+				return string.Empty;
 			}
 		}
 		else
 		{
-			return "can not find this dir";
+			Debug.Log("can not find this dir");
+			return string.Empty;
 		}
 	}
 	
@@ -473,10 +476,10 @@ public class VXMLParse : MonoBehaviour {
 														{
 															switch(itemNode.Name){
 																case "x":
-																	posX = float.Parse(itemNode.InnerText);
+																	posX = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
 																	break;
 																case "z":
-																	posZ = float.Parse(itemNode.InnerText);
+																	posZ = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
 																	break;
 															}
 														}
@@ -529,10 +532,10 @@ public class VXMLParse : MonoBehaviour {
 									{
 										switch(positionNode.Name){
 											case "x":
-												posX = float.Parse(positionNode.InnerText);
+												posX = float.Parse(positionNode.InnerText, CultureInfo.InvariantCulture);
 												break;
 											case "z":
-												posZ = float.Parse(positionNode.InnerText);
+												posZ = float.Parse(positionNode.InnerText, CultureInfo.InvariantCulture);
 												break;
 										}
 									}
@@ -723,10 +726,10 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 														{
 															switch(itemNode.Name){
 																case "x":
-																	posX = float.Parse(itemNode.InnerText);
+																	posX = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
 																	break;
 																case "z":
-																	posZ = float.Parse(itemNode.InnerText);
+																	posZ = float.Parse(itemNode.InnerText, CultureInfo.InvariantCulture);
 																	break;
 															}
 														}
@@ -1022,7 +1025,7 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 										case "scale":
 											// scale is read from the first child of scale, not
 											// from its own text.
-											scale= float.Parse(parameterNode.FirstChild.InnerText);
+											scale= float.Parse(parameterNode.FirstChild.InnerText, CultureInfo.InvariantCulture);
 											break;
 										case "loop":
 											loop = parameterNode.InnerText;
@@ -1361,12 +1364,12 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 			{
 				if(buttonNode.InnerText.Equals(touchButtonEventId))
 				{
-					modelColliderCount ++;
+					modelColliderCount += buttonNode.ParentNode.SelectNodes("collider").Count;
 				}
 			}
 			Debug.Log("==modelColliderCount=="+modelColliderCount);
-			// The array is sized by matching action_id nodes, but filled per collider child. More
-			// than one collider under one action would overrun it.
+			// The array is sized by the collider children of the matching action_id nodes' parents,
+			// as it is filled below.
 			modelColliderNames  = new string[modelColliderCount];
 			
 			int l = 0;
@@ -1478,7 +1481,7 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 									resourceID_1 = parameterNode.InnerText;
 									break;
 								case "scale":
-									scale = float.Parse(parameterNode.FirstChild.InnerText);
+									scale = float.Parse(parameterNode.FirstChild.InnerText, CultureInfo.InvariantCulture);
 									break;
 								case "loop":
 									loop = parameterNode.InnerText;

@@ -89,9 +89,10 @@ public class XMLTest : MonoBehaviour
 					markerIdNames [k] = markerIdName;
 					Debug.Log (markerIdNames [k]);
 				}
+			}
 						
-				// The pair is stored as soon as marker_id is read, and k then moves on. A page
-				// must therefore list page_index before marker_id. A repeated page_index makes
+				// The pair is stored once the page's children are read, and k then moves on, in
+				// either order of page_index and marker_id. A repeated page_index makes
 				// Hashtable.Add throw ArgumentException.
 				if(markerIdNames[k]!=null)
 				{
@@ -99,7 +100,6 @@ public class XMLTest : MonoBehaviour
 				
 				k++;
 				}
-			}
 		}
 		
 		// Sorting the ids puts the paths in page order, and the hash maps each id back to its

@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -97,6 +99,43 @@ namespace Tests
             Assert.Single(GameObject.FindGameObjectsWithTag("TrackMarker"));
             Assert.Equal(new[] { "MsgShowScanView()", "MsgRemoveGameLoadingView()" }, Host.Calls);
             NoScriptErrors();
+        }
+
+        // Under a comma-decimal locale the config's and the JSON's dotted numbers place the buttons
+        // as anywhere else.
+        [Fact]
+        public void DottedCoordinatesUnderACommaLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Load();
+                WriteText("book/customBtn/2.json", "{\"btns\":[{\"btn_x\":\"0\",\"btn_y\":\"0.4\",\"actionId\":\"c1\",\"type\":4,\"url\":\"u\"}]}");
+                See(page2, 4);
+                Game.SendMessage("WhenSwitchOnLineToOffline");
+                Game.SendMessage("WhenSwitchOfflineToOnLine");
+                EngineHost.Step();
+                Near(new Vector3(-0.525f, 0f, 0.56f), Arui.Find("videovideo2").localPosition);
+                Near(new Vector3(0f, 0f, 1.12f), Arui.Find("linksc1").localPosition);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            NoScriptErrors();
+        }
+
+        // XMLTest reads the pages in page_index order whatever the order of a page's children.
+        [Fact]
+        public void XmlTestReadsPagesWhateverTheirChildrenOrder()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<pages><page><marker_id>b</marker_id><page_index>2</page_index></page><page><page_index>1</page_index><marker_id>a</marker_id><x/></page></pages>");
+            XMLTest test = new GameObject("t").AddComponent<XMLTest>();
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(XMLTest).GetMethod("ReadPages", flags).Invoke(test, new object[] { doc.DocumentElement, "book" });
+            Assert.Equal(new[] { "a.jpg", "b.jpg" }, ((string[])typeof(XMLTest).GetField("markerPaths", flags).GetValue(test)).Select(Path.GetFileName));
         }
 
         [Fact]

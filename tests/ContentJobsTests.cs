@@ -177,6 +177,24 @@ namespace Tests
             Assert.DoesNotContain("MsgShowModelLoadingView()", Host.Calls);
             NoScriptErrors();
         }
+
+        // Two colliders under one action: the touched one plays its animation; none: a touch on
+        // the model plays nothing.
+        [Theory]
+        [InlineData("<collider>COLLIDER_a</collider><collider>COLLIDER_b</collider>", "wave")]
+        [InlineData("", "walk")]
+        public void ModelActionWithTwoCollidersOrNone(string colliders, string playing)
+        {
+            Write("book", Button("1", Model("e1", "<loop>true</loop><animation>walk</animation>")) +
+                "<touch_model_event><action_id>e1</action_id>" + colliders + "<parameters><events><event>" +
+                Model("e2", "<loop>false</loop><animation>wave</animation>") + "</event></events></parameters></touch_model_event>" +
+                "<model><id>m1</id><path>/t.model</path></model>", "t.model",
+                "frames 0 61\nclip 0 30 1 walk\nclip 30 60 0 wave\nnode 1 0 1 COLLIDER_b\nv -1 -1 0 1 -1 0 0 1 0\ni 0 1 2\nmat 1 0 1 2\ntx 0 0 30 1 60 0\n");
+            See(page1, 8);
+            Tap(Camera.main, LoadModel.GetComponentInChildren<MeshCollider>().transform.position);
+            Assert.True(LoadModel.GetChild(0).GetComponent<Animation>().IsPlaying(playing));
+            NoScriptErrors();
+        }
     }
 
     // With a gyroscope the 4D model is detached before the camera.
