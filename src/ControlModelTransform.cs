@@ -10,10 +10,11 @@ public class ControlModelTransform : MonoBehaviour {
 	/// present.
 	/// </summary>
 	public static double MsgGetUserAcceleration(){
-		AndroidJavaClass jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-		AndroidJavaObject jo=jc.GetStatic<AndroidJavaObject>("currentActivity"); 
-		double acc=jo.Call<double>("MsgGetUserAcceleration");
-		return acc;
+		using(AndroidJavaClass jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using(AndroidJavaObject jo=jc.GetStatic<AndroidJavaObject>("currentActivity")){
+			double acc=jo.Call<double>("MsgGetUserAcceleration");
+			return acc;
+		}
 	}
 
 

@@ -29,8 +29,7 @@ public class ControlSciencePublishAnimationEvent : MonoBehaviour {
 		ResetMaterialParameter();
 		yield return 3;
 		int index=-1;
-		// Unlisted tag indices leave index at -1, which passes the upper-bound checks in
-		// PlayAnimation.
+		// Unlisted tag indices leave index at -1 and play nothing.
 		switch(modelClickTagIndex){
 			case 1:
 				index=0;
@@ -180,7 +179,9 @@ public class ControlSciencePublishAnimationEvent : MonoBehaviour {
 				index=0;
 				break;
 		}
-		PlayAnimation(index);
+		if(index>=0){
+			PlayAnimation(index);
+		}
 	}
 	public void ResetMaterialParameter(){
 		// Audio entries may be null and are skipped; mount and animation entries are assumed

@@ -9,7 +9,7 @@ public class DestroyModelByTime : MonoBehaviour {
 	// Use this for initialization
 	public float destroyTime = 2.0f;
 	void Start () {
-	StartCoroutine(DestroySelf());
+	StartCoroutine("DestroySelf");
 	}
 	
 	// Update is called once per frame

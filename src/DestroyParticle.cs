@@ -22,9 +22,10 @@ public class DestroyParticle : MonoBehaviour {
 		}
 		
 
+	}
+	if(particles.Length>0)
+	{
 		Destroy(transform.gameObject,0);
-
-
 	}
 
 

@@ -17,11 +17,9 @@ public class GameGlobal : MonoBehaviour {
 	void Awake(){
 		//Unity版本初始化
 		string unityVersionString = Application.unityVersion;
-		// Takes the first three characters of the version string and parses them as a float, so a
-		// version starting "5.6" gives 5.6 and an integer part of 5. A version whose fourth
-		// character is a digit would be cut off, and float.Parse uses the current culture's
-		// decimal separator.
-		unityVersionValue = float.Parse(unityVersionString.Substring(0,3));
+		// Takes the major version and the first digit after its dot, dot-decimal whatever the
+		// locale, so "5.6.7f1" gives 5.6 and an integer part of 5, "2017.4.1f1" 2017.4 and 2017.
+		unityVersionValue = float.Parse(unityVersionString.Substring(0,unityVersionString.IndexOf('.')+2), System.Globalization.CultureInfo.InvariantCulture);
 		unityVersionInt = Mathf.FloorToInt(unityVersionValue);
 
 		// Every lookup below assumes these scene objects and components exist. A missing "Game",

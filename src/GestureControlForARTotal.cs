@@ -67,7 +67,7 @@ public class GestureControlForARTotal : MonoBehaviour
 		deltaRotateVec = Vector3.zero;
 		isZooming = false;
 		initialScaleValue = base.transform.localScale;
-		scaleValue = (idealScaleValue = initialScaleValue.x);
+		scaleValue = (idealScaleValue = 1f);
 	}
 
 	private void JudgeMarkerDirection()
@@ -211,7 +211,7 @@ public class GestureControlForARTotal : MonoBehaviour
 			deltaRotateVec = Vector3.zero;
 			isZooming = false;
 			base.transform.localScale = initialScaleValue;
-			scaleValue = (idealScaleValue = initialScaleValue.x);
+			scaleValue = (idealScaleValue = 1f);
 		}
 	}
 

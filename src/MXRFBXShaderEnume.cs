@@ -196,8 +196,7 @@ public class MXRFBXShaderEnume
 		{
 			return 9;
 		}
-		// An unknown name returns 7, which maps back to TELLALOREmission, not to the MXRdiffuse
-		// fallback that the other methods use.
-		return 7;
+		// An unknown name returns 6, MXRdiffuse, the fallback that the other methods use.
+		return 6;
 	}
 }

@@ -191,9 +191,10 @@ public class MXRSDKFunction : MonoBehaviour
         int height = Screen.height;
         Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, true);  //读取像素-->纹理
-        // The PNG bytes and the texture stay local and are not handed on anywhere.
+        // The PNG bytes stay local and are not handed on anywhere; the texture is freed.
         byte[] imagebytes = tex.EncodeToPNG();  //将纹理转化为PNG
         tex.Compress(false);
+        Destroy(tex);
     }
     #endregion
 
@@ -261,7 +262,9 @@ public class MXRSDKFunction : MonoBehaviour
                     //加载模型
                     WWW wwwModel = new WWW(modelPathTemp);
                     yield return wwwModel;
-                    if (wwwModel.isDone)
+                    // A file that is no bundle, or a failed read, gives no assetBundle: the
+                    // loading view goes and nothing is placed.
+                    if (wwwModel.isDone && wwwModel.assetBundle != null)
                     {
                         AssetBundle bundle = wwwModel.assetBundle;
                         modelAssetBundle = bundle;
@@ -315,6 +318,10 @@ public class MXRSDKFunction : MonoBehaviour
                         //Enable ModelTag（模型标记）
                         StartCoroutine(LoadUThreeDModelClickTag(modelTagPathTemp));
                     }
+                    else
+                    {
+                        GameInteraction.MsgRemoveModelLoadingView();
+                    }
                 }
             }
             else
@@ -341,7 +348,7 @@ public class MXRSDKFunction : MonoBehaviour
         //加载模型
         WWW wwwModel = new WWW(modelPathTemp);
         yield return wwwModel;
-        if (wwwModel.isDone)
+        if (wwwModel.isDone && wwwModel.assetBundle != null)
         {
             Debug.Log("==success to load model==");
             AssetBundle bundle = wwwModel.assetBundle;
@@ -383,6 +390,10 @@ public class MXRSDKFunction : MonoBehaviour
                 // Recognition is turned back on only after the model is shown.
                 Globals.TrackMgr.RunRecognition = true;
             }
+        }
+        else
+        {
+            GameInteraction.MsgRemoveModelLoadingView();
         }
     }
     #endregion

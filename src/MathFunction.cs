@@ -52,8 +52,8 @@ public class MathFunction : MonoBehaviour {
     {
         int num = 0;
         string numStr = null;
-        // Joins all digits into one number. Example: "a1b23" gives 123. No digits makes int.Parse
-        // throw on null, and more than 10 digits can overflow.
+        // Joins all digits into one number. Example: "a1b23" gives 123. No digits gives 0, and
+        // more than 10 digits can overflow.
         char[] letters = str.ToCharArray();
         foreach (char letter in letters)
         {
@@ -62,7 +62,10 @@ public class MathFunction : MonoBehaviour {
                 numStr += letter;
             }
         }
-        num = int.Parse(numStr);
+        if (numStr != null)
+        {
+            num = int.Parse(numStr);
+        }
         return num;
     }
     #endregion

@@ -7,7 +7,7 @@ public class PlaySelfAnimationByTime : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		StartCoroutine(PlayAnimation ());
+		StartCoroutine("PlayAnimation");
 		
 	}
 	

@@ -12,9 +12,8 @@ public class ResetModelTagPos : MonoBehaviour {
 		float posX = -220 * screenWidth/640;
 		float posY = 300 * screenHeight/960;
 		transform.localPosition = new Vector3(posX, posY, 0);
-		// This is integer division, so the scale is a whole number. Screens smaller than 640x960
-		// in either dimension get 0 and the object is hidden.
-		float scale = Mathf.Min (screenWidth / 640, screenHeight / 960);
+		// The smaller of the two ratios to the 640x960 reference, for example 1.125 on 720x1280.
+		float scale = Mathf.Min (screenWidth / 640f, screenHeight / 960f);
 		transform.localScale = Vector3.one * scale;
 	}
 	

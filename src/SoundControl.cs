@@ -71,9 +71,8 @@ public class SoundControl : MonoBehaviour {
 
 	public void soundPlayByIndex (int soundIndex)
 	{
-		if (soundIndex >= 0 && soundIndex < m_soundAudioSource.Length) {
+		if (soundIndex >= 0 && soundIndex < m_soundAudioSource.Length && m_soundAudioSource [soundIndex]) {
 			
-			// An index whose clip slot is empty throws here, because its source is null.
 			if (m_soundAudioSource [soundIndex].clip != null && !m_soundAudioSource [soundIndex].isPlaying) {
 				m_soundAudioSource [soundIndex].Play ();
 			}
@@ -95,7 +94,7 @@ public class SoundControl : MonoBehaviour {
 
 	public void soundPauseByIndex (int soundIndex)
 	{
-		if (soundIndex >= 0 && soundIndex < m_soundAudioSource.Length) {
+		if (soundIndex >= 0 && soundIndex < m_soundAudioSource.Length && m_soundAudioSource [soundIndex]) {
 			if (m_soundAudioSource [soundIndex].clip != null && m_soundAudioSource [soundIndex].isPlaying) {
 				m_soundAudioSource [soundIndex].Pause ();
 			}
@@ -111,7 +110,7 @@ public class SoundControl : MonoBehaviour {
 
 	public void soundStopByIndex (int soundIndex)
 	{
-		if (soundIndex >= 0 && soundIndex < m_soundAudioSource.Length) {
+		if (soundIndex >= 0 && soundIndex < m_soundAudioSource.Length && m_soundAudioSource [soundIndex]) {
 			if (m_soundAudioSource [soundIndex].clip != null && m_soundAudioSource [soundIndex].isPlaying) {
 				m_soundAudioSource [soundIndex].Stop ();
 			}

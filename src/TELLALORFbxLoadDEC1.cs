@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using UnityEngine;
 public class TELLALORFbxLoadDEC1 : MonoBehaviour {
@@ -499,8 +500,10 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
                                         }
 
                                         // A missing face image reports status 2 and stops the
-                                        // whole load. ready is never set back to true, so no
-                                        // further queued load will start.
+                                        // whole load; the native scene is closed and ready set
+                                        // back, so further queued loads still start.
+                                        Close();
+                                        ready = true;
                                         yield break;
 
                                     }
@@ -935,7 +938,7 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
     {
         if (allP[1].Trim() == "Color")
         {
-            mat.SetColor(allP[0], new Color(float.Parse(allP[2]), float.Parse(allP[3]), float.Parse(allP[4]), float.Parse(allP[5])));
+            mat.SetColor(allP[0], new Color(float.Parse(allP[2], CultureInfo.InvariantCulture), float.Parse(allP[3], CultureInfo.InvariantCulture), float.Parse(allP[4], CultureInfo.InvariantCulture), float.Parse(allP[5], CultureInfo.InvariantCulture)));
         }
         else if (allP[1].Trim() == "Texture2D")
         {
@@ -962,22 +965,22 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
         else if (allP[1].Trim() == "Float")
         {
             mat.SetFloat(allP[0],
-                float.Parse(allP[2]));
+                float.Parse(allP[2], CultureInfo.InvariantCulture));
         }
         else if (allP[1].Trim() == "Vector4")
         {
             mat.SetVector(allP[0],
-                new Vector4(float.Parse(allP[2]), float.Parse(allP[3]), float.Parse(allP[4]), float.Parse(allP[5])));
+                new Vector4(float.Parse(allP[2], CultureInfo.InvariantCulture), float.Parse(allP[3], CultureInfo.InvariantCulture), float.Parse(allP[4], CultureInfo.InvariantCulture), float.Parse(allP[5], CultureInfo.InvariantCulture)));
         }
         else if (allP[1].Trim() == "TextureOffset")
         {
             mat.SetTextureOffset(allP[0],
-                new Vector2(float.Parse(allP[2]), float.Parse(allP[3])));
+                new Vector2(float.Parse(allP[2], CultureInfo.InvariantCulture), float.Parse(allP[3], CultureInfo.InvariantCulture)));
         }
         else if (allP[1].Trim() == "TextureScale")
         {
             mat.SetTextureScale(allP[0],
-                new Vector2(float.Parse(allP[2]), float.Parse(allP[3])));
+                new Vector2(float.Parse(allP[2], CultureInfo.InvariantCulture), float.Parse(allP[3], CultureInfo.InvariantCulture)));
         }
     }
 
@@ -1303,7 +1306,7 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
     }
 
     // insert fragment to a time line
-    bool insertAniCurver_sub(float[] times, float[] values, int theTime)
+    bool insertAniCurver_sub(ref float[] times, ref float[] values, int theTime)
     {
         if (times.Length > 0)
         {
@@ -1319,17 +1322,18 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
             }
             if (needInserted == true)
             {
-                // The grown arrays are assigned only to the parameters here, so the caller's
-                // FBXdata arrays are left unchanged by this call.
+                // The float overload interpolates, so the new key's time is then set to the frame
+                // itself, also before the first key or after the last.
                 float factor = getFactor(times, startIndex, theTime);
                 times = addArrayItem(times, startIndex, theTime);
+                times[startIndex] = theTime;
                 values = addArrayItem(values, startIndex, factor);
             }
         }
 
         return true;
     }
-    bool insertAniCurver_sub(float[] times, float[] valuesX, float[] valuesY, float[] valuesZ, float[] valuesW, int theTime)
+    bool insertAniCurver_sub(ref float[] times, ref float[] valuesX, ref float[] valuesY, ref float[] valuesZ, ref float[] valuesW, int theTime)
     {
         if (times.Length > 0)
         {
@@ -1346,6 +1350,8 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
             if (needInserted == true)
             {
                 float factor = getFactor(times, startIndex, theTime);
+                times = addArrayItem(times, startIndex, theTime);
+                times[startIndex] = theTime;
                 valuesX = addArrayItem(valuesX, startIndex, factor);
                 valuesY = addArrayItem(valuesY, startIndex, factor);
                 valuesZ = addArrayItem(valuesZ, startIndex, factor);
@@ -1385,13 +1391,13 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
                             theTime = aniinfo.endTime;
                         }
 
-                        insertAniCurver_sub(fbxdata.ani_txTime, fbxdata.ani_txValue, theTime);
-                        insertAniCurver_sub(fbxdata.ani_tyTime, fbxdata.ani_tyValue, theTime);
-                        insertAniCurver_sub(fbxdata.ani_tzTime, fbxdata.ani_tzValue, theTime);
-                        insertAniCurver_sub(fbxdata.ani_rTime, fbxdata.ani_rxValue, fbxdata.ani_ryValue, fbxdata.ani_rzValue, fbxdata.ani_rwValue, theTime);
-                        insertAniCurver_sub(fbxdata.ani_sxTime, fbxdata.ani_sxValue, theTime);
-                        insertAniCurver_sub(fbxdata.ani_syTime, fbxdata.ani_syValue, theTime);
-                        insertAniCurver_sub(fbxdata.ani_szTime, fbxdata.ani_szValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_txTime, ref fbxdata.ani_txValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_tyTime, ref fbxdata.ani_tyValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_tzTime, ref fbxdata.ani_tzValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_rTime, ref fbxdata.ani_rxValue, ref fbxdata.ani_ryValue, ref fbxdata.ani_rzValue, ref fbxdata.ani_rwValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_sxTime, ref fbxdata.ani_sxValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_syTime, ref fbxdata.ani_syValue, theTime);
+                        insertAniCurver_sub(ref fbxdata.ani_szTime, ref fbxdata.ani_szValue, theTime);
                     }
                 }
             }

@@ -36,6 +36,7 @@ public class TestTexture : MonoBehaviour {
 		// as the logged size shows.
 		Texture2D texture  = new Texture2D(1024,1024,TextureFormat.ARGB32,false);
 		wwwTexture.LoadImageIntoTexture(texture);
+		wwwTexture.Dispose();
 		Debug.Log("==width=="+texture.width+"==height=="+texture.height);
 		GetComponent<Renderer>().material.mainTexture = texture;
 		}

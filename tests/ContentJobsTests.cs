@@ -87,6 +87,12 @@ namespace Tests
             Assert.Same(model.Find("modeltagmount3"), line.model);
             Assert.False(sounds[0].isPlaying || animations[0].isPlaying);
             Assert.True(sounds[1].isPlaying && animations[1].IsPlaying("button"));
+
+            // A tag whose number has no slot stops the others and plays nothing.
+            GameObject.Find("modeltag3").name = "modeltag16";
+            Tap(ui, GameObject.Find("modeltag16").transform.position);
+            EngineHost.Step();
+            Assert.False(sounds[1].isPlaying || animations[1].isPlaying);
             NoScriptErrors();
         }
 
@@ -175,6 +181,17 @@ namespace Tests
             See(page1, 8);
             Assert.Equal(0, LoadModel.childCount);
             Assert.DoesNotContain("MsgShowModelLoadingView()", Host.Calls);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void ModelPageWhoseFileIsNoBundleTakesTheLoadingViewAway()
+        {
+            Write("book", Button("1", Model("e1", string.Empty)) + "<model><id>m1</id><path>/m/m1.model</path></model>", "m/other5x_android.unity3d", "models/Model", "m/m1.model", string.Empty);
+            See(page1, 8);
+            Assert.Equal(0, LoadModel.childCount);
+            Assert.Equal("MsgRemoveModelLoadingView()", Host.Calls.Last());
+            Assert.False(GameGlobal.m_mxrsdkfunction.getIsLoadingModel);
             NoScriptErrors();
         }
     }

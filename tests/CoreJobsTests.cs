@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,11 +16,28 @@ namespace Tests
             Assert.Equal(123, MathFunction.ExtractNumberFromString("page1_23"));
             Assert.Equal("0012", MathFunction.ExtractNameFromString("a00b12"));
             Assert.Null(MathFunction.ExtractNameFromString("none"));
-            Assert.Throws<ArgumentNullException>(() => MathFunction.ExtractNumberFromString("none"));
+            Assert.Equal(0, MathFunction.ExtractNumberFromString("none"));
 
             int[] pages = { 12, 3, 7, 3, 1 };
             MathFunction.InsertionSorter(pages);
             Assert.Equal(new[] { 1, 3, 3, 7, 12 }, pages);
+        }
+
+        [Fact]
+        public void UnityVersionIsReadDotDecimalWhateverTheLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                new GameObject("global").AddComponent<GameGlobal>();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(5.6f, GameGlobal.unityVersionValue);
+            Assert.Equal(5, GameGlobal.unityVersionInt);
         }
 
         [Fact]
@@ -33,7 +51,7 @@ namespace Tests
             Assert.Equal("TELLALORAlpha", MXRFBXShaderEnume.GetShaderStringByPreviewID(0));
             Assert.Equal(2, MXRFBXShaderEnume.GetShaderID("tellaloralpha"));
             Assert.Equal(0, MXRFBXShaderEnume.GetShaderID("unknown"));
-            Assert.Equal(7, MXRFBXShaderEnume.GetShaderIDByPreviewName("unknown"));
+            Assert.Equal(6, MXRFBXShaderEnume.GetShaderIDByPreviewName("unknown"));
             Assert.Equal("MXRdiffuse", MXRFBXShaderEnume.GetShaderString(42));
         }
 

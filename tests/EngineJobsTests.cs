@@ -94,7 +94,7 @@ namespace Tests
             Assert.Equal(new Vector3(2.25f, 3.375f, 1f), element.transform.localScale);
             Assert.Equal(new Vector3(720f, 1080f, 1f), fullScreen.transform.localScale);
             Assert.Equal(new Vector3(-247f, 400f, 0f), modelTag.transform.localPosition);
-            Assert.Equal(Vector3.one, modelTag.transform.localScale);
+            Assert.Equal(Vector3.one * 1.125f, modelTag.transform.localScale);
         }
 
         [Fact]
@@ -205,6 +205,10 @@ namespace Tests
             effect.AddComponent<DestroyParticle>();
             GameObject empty = new GameObject("empty");
             empty.AddComponent<DestroyParticle>();
+            // A second system that lives a second longer keeps its effect.
+            GameObject pair = (GameObject)Object.Instantiate(effect);
+            Object.Instantiate(particles.gameObject).transform.parent = pair.transform;
+            pair.GetComponentsInChildren<ParticleSystem>()[1].duration = 2f;
 
             EngineHost.Wait(1.4f);
             Assert.True(effect != null);
@@ -212,6 +216,9 @@ namespace Tests
             Assert.True(effect == null);
             // With no particle systems the object stays.
             Assert.True(empty != null);
+            Assert.True(pair != null);
+            EngineHost.Wait(1f);
+            Assert.True(pair == null);
         }
 
         [Fact]

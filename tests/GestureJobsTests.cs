@@ -20,12 +20,13 @@ namespace Tests
 
         // A model placed under the book's LoadModel as MXRSDKFunction places a loaded one, with its
         // gesture script.
-        GameObject ShowModel<T>(Vector3 eulerAngles) where T : Component
+        GameObject ShowModel<T>(Vector3 eulerAngles, float scale = 1f) where T : Component
         {
             Sdk.OnLineTrack(new string[0]);
             GameObject model = new GameObject("model");
             model.transform.parent = GameObject.Find("LoadModel").transform;
             model.transform.localEulerAngles = eulerAngles;
+            model.transform.localScale = Vector3.one * scale;
             model.AddComponent<T>();
             EngineHost.Step();
             return model;
@@ -123,6 +124,21 @@ namespace Tests
             Near(InCameraFrame(new Vector3(0f, 0f, angle)), model.localRotation);
             Run("frames 5");
             Assert.Equal(angle, Quaternion.Angle(Quaternion.identity, model.localRotation), 3);
+            NoScriptErrors();
+        }
+
+        [Fact]
+        public void TotalPinchScalesFromTheModelsOwnScaleAlsoAfterADoubleTap()
+        {
+            Transform model = ShowModel<GestureControlForARTotal>(Vector3.zero, 2f).transform;
+            model.GetComponent<GestureControlForARTotal>().canZoom = true;
+            Run("pinch 320 480 300 340");
+            Assert.InRange(model.localScale.x, 2.05f, 2.4f);
+            Run("tap 100 100");
+            Run("tap 100 100");
+            Assert.Equal(2f, model.localScale.x);
+            Run("pinch 320 480 300 340");
+            Assert.InRange(model.localScale.x, 2.05f, 2.4f);
             NoScriptErrors();
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,14 +12,16 @@ namespace Tests
     {
         // Two geometry nodes (the second a COLLIDER_ child of the first, the first with a second,
         // undefined material), a bone, a node skinned by it, one textured material, and clips over
-        // the key frames 0, 15, 30 and 60.
+        // the key frames 0, 15, 30 and 60 and between them.
         const string Model = @"scale 2
 frames 0 61
 clip 0 30 1 walk
 clip 30 90 0 wave
 clip 40 10 0 all
+clip 5 20 0 mid
 material 7 0 skin
 param _MainTex,Texture2D,skin.png
+param _Amount,Float,0.5
 node 1 0 1 body
 pos 1 2 3
 v 0 0 0 1 0 0 0 1 0 1 1 0
@@ -28,6 +31,7 @@ i 0 1 2 1 3 2
 mat 7 0 1 2
 mat 8 1 3 2
 tx 0 0 15 1 30 3 60 5
+r 0 0 0 0 1 60 0 0 0 1
 node 2 1 1 COLLIDER_box
 pos 1 2 3
 v 0 0 0 1 0 0 0 1 0
@@ -123,7 +127,7 @@ skin 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0
             Sdk.TouchToPlayModelAnimation("false", "wave");
             Assert.True(animation.IsPlaying("wave"));
             Assert.False(animation.IsPlaying("walk"));
-            EngineHost.Wait(1.1f);
+            EngineHost.Wait(2.1f);
             Assert.False(animation.isPlaying);
             Sdk.TouchToPlayModelAnimation("false", string.Empty);
             EngineHost.Wait(2f);
@@ -143,6 +147,31 @@ skin 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0
             Transform model = Load("true", "walk");
             Assert.Equal(new[] { "<feedback><status>11</status><value>newmodel</value></feedback>", "<feedback><status>2</status><value>newmodel</value></feedback>" }, reports);
             Assert.Null(model.Find("bear/body").GetComponent<Renderer>().sharedMaterial.mainTexture);
+        }
+
+        [Fact]
+        public void CubeFaceImageMissingStopsThatLoadOnly()
+        {
+            WriteText("book/cube.model", "material 0 9 glass\nparam _Cube,Cube,sky.cube\nnode 1 0 3 empty\n");
+            WriteText("book/sky.cube", "none.png");
+            Camera.main.GetComponent<TELLALORFbxLoadDEC1>().CreatFbx(Path.Combine(AppRoot, "book/cube.model"), 1f, new ModelData());
+            EngineHost.Step(3);
+            Assert.Equal("bear", Load("true", "walk").name);
+        }
+
+        [Fact]
+        public void MaterialValuesAreDotDecimalWhateverTheLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(0.5f, Load("true", "walk").Find("bear/body").GetComponent<Renderer>().sharedMaterial.GetFloat("_Amount"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -169,10 +198,12 @@ skin 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0
             Animation animation = Load("true", "walk").GetComponent<Animation>();
             // Frames 0 to 30.
             Assert.Equal(1f, animation.GetClip("walk").length, 4);
-            // Past the last key it runs to that key: frames 30 to 60.
-            Assert.Equal(1f, animation.GetClip("wave").length, 4);
-            // A start after the end takes the whole track.
-            Assert.Equal(2f, animation.GetClip("all").length, 4);
+            // Past the last key the last value holds to the end: frames 30 to 90.
+            Assert.Equal(2f, animation.GetClip("wave").length, 4);
+            // A start after the end takes the whole track, the keys added for the clips included.
+            Assert.Equal(3f, animation.GetClip("all").length, 4);
+            // Start and end between keys: frames 5 to 20.
+            Assert.Equal(0.5f, animation.GetClip("mid").length, 4);
             Assert.Equal(WrapMode.Loop, animation.GetClip("walk").wrapMode);
             Assert.Equal(WrapMode.Default, animation.GetClip("wave").wrapMode);
             Assert.Same(animation.GetClip("walk"), animation.clip);
