@@ -7,9 +7,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 4, 7 and 8: taps, drags, pinches and twists typed as the example's commands, reaching the
+    // Taps, drags, pinches and twists typed as the example's commands, reaching the
     // scripts through the scene's MouseGestures and TouchScreenGestures.
-    public class GestureJobsTests : SceneTest
+    public class GestureTests : SceneTest
     {
         MXRSDKFunction Sdk { get { return GameObject.Find("Game").GetComponent<MXRSDKFunction>(); } }
 

@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 13 and 14: what the scripts do through the engine's cameras, input, files, assets,
+    // What the scripts do through the engine's cameras, input, files, assets,
     // animation, sound, particles, gyroscope and the Android bridge.
-    public class EngineJobsTests : SceneTest
+    public class EngineTests : SceneTest
     {
         MXRSDKFunction Sdk { get { return GameObject.Find("Game").GetComponent<MXRSDKFunction>(); } }
 
@@ -342,7 +342,7 @@ namespace Tests
     }
 
     // The gyroscope variant: the camera follows the phone's attitude.
-    public class GyroJobsTests : SceneTest
+    public class GyroTests : SceneTest
     {
         protected override bool Gyro { get { return true; } }
 
@@ -386,7 +386,7 @@ namespace Tests
         }
     }
 
-    public class NoGyroJobsTests : SceneTest
+    public class NoGyroTests : SceneTest
     {
         [Fact]
         public void WithoutAGyroscopeTheCameraLooksDown()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Books for jobs 3 (4D experience mode), 6, 7 and 11: asset-bundle models and their tags,
+    // Books for 4D experience mode, asset-bundle models and their tags,
     // model colliders and word recognition, from the camera picture to the host.
     public abstract class ContentScene : SceneTest
     {
@@ -50,7 +50,7 @@ namespace Tests
         }
     }
 
-    public class ContentJobsTests : ContentScene
+    public class ContentTests : ContentScene
     {
         [Fact]
         public void SciencePublishPageLoadsItsBundleModelAndItsTags()
@@ -215,7 +215,7 @@ namespace Tests
     }
 
     // With a gyroscope the 4D model is detached before the camera.
-    public class GyroContentJobsTests : ContentScene
+    public class GyroContentTests : ContentScene
     {
         protected override bool Gyro { get { return true; } }
 

@@ -10,9 +10,9 @@ using ZXing.Common;
 
 namespace Tests
 {
-    // Jobs 12 and 13: the tracker manager and VideoCam, seeing the camera picture through the
+    // The tracker manager and VideoCam, seeing the camera picture through the
     // tracking SDK stand-in.
-    public class TrackingJobsTests : SceneTest
+    public class TrackingTests : SceneTest
     {
         TrackerManager Tracker { get { return Globals.TrackMgr; } }
 

@@ -9,9 +9,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 1-4, 9 and 10: a book from the host's load to a tap on a page button, the host's other
+    // A book from the host's load to a tap on a page button, the host's other
     // messages, and the book's JSON files.
-    public class BookJobsTests : SceneTest
+    public class BookTests : SceneTest
     {
         GameObject Game { get { return GameObject.Find("Game"); } }
 

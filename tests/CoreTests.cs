@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 14, the parts the engine's core runs: rules, timers, the scan sweep, sounds, flip-books.
-    public class CoreJobsTests : SceneTest
+    // The parts the engine's core runs: rules, timers, the scan sweep, sounds, flip-books.
+    public class CoreTests : SceneTest
     {
         [Fact]
         public void MathFunctionJoinsDigitsAndSortsAscending()

@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 5: a model from a model file, read by the FBXLoader stand-in and built by
+    // A model from a model file, read by the FBXLoader stand-in and built by
     // TELLALORFbxLoadDEC1, then placed by MXRSDKFunction.
-    public class ModelFileJobsTests : SceneTest
+    public class ModelFileTests : SceneTest
     {
         // Two geometry nodes (the second a COLLIDER_ child of the first, the first with a second,
         // undefined material), a bone, a node skinned by it, one textured material, and clips over
@@ -59,7 +59,7 @@ skin 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0
             return GameObject.Find("LoadModel").transform.GetChild(0);
         }
 
-        public ModelFileJobsTests()
+        public ModelFileTests()
         {
             WritePng("book/skin.png", 4, 2, Color.red);
             WriteText("book/bear.model", Model);
@@ -211,7 +211,7 @@ skin 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0 3 1 0 0 0 0 0 0
     }
 
     // With a gyroscope the loaded model takes the gyroscope's gesture control.
-    public class GyroModelFileJobsTests : SceneTest
+    public class GyroModelFileTests : SceneTest
     {
         protected override bool Gyro { get { return true; } }
 
