@@ -138,18 +138,18 @@ public class LineMove : MonoBehaviour
 		float posY = (float)y;
 		posX /= 480f;
 		posY /= 360f;
-		// Integer math before the cast; the image is scaled to the screen height and cropped
+		// Integer division comes first; the image is scaled to the screen height and cropped
 		// horizontally, so scaledHeight equals Screen.height and offsetY is zero.
-		float scaledWidth = (float)(480 * Screen.height / 360);
-		float scaledHeight = (float)(360 * Screen.height / 360);
+		float scaledWidth = 480 * Screen.height / 360;
+		float scaledHeight = 360 * Screen.height / 360;
 		posX *= scaledWidth;
 		posY *= scaledHeight;
-		float offsetX = (scaledWidth - (float)Screen.width) / 2f;
-		float offsetY = (scaledHeight - (float)Screen.height) / 2f;
+		float offsetX = (scaledWidth - Screen.width) / 2f;
+		float offsetY = (scaledHeight - Screen.height) / 2f;
 		posX -= offsetX;
 		posY -= offsetY;
-		posX -= (float)(Screen.width / 2);
-		posY = (float)(Screen.height / 2) - posY;
+		posX -= Screen.width / 2;
+		posY = Screen.height / 2 - posY;
 		// Only points within 20 units of the line's last height spawn a dot; linePosY stays 0
 		// until the first move step.
 		if (posY > this.linePosY - 20f && posY < this.linePosY + 20f)

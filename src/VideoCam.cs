@@ -79,8 +79,8 @@ public class VideoCam : MonoBehaviour {
 		
 		// Texture sides are the camera size rounded up to a power of two, e.g. 480x360 gives
 		// 512x512; the plane shows only the Width/Height part of it.
-		TexWidth = (int)Math.Round(Math.Pow(2.0, Math.Ceiling(Math.Log((double)Width, 2))));
-		TexHeight = (int)Math.Round(Math.Pow(2.0, Math.Ceiling(Math.Log((double)Height, 2))));
+		TexWidth = (int)Math.Round(Math.Pow(2.0, Math.Ceiling(Math.Log(Width, 2))));
+		TexHeight = (int)Math.Round(Math.Pow(2.0, Math.Ceiling(Math.Log(Height, 2))));
 		
 		Debug.Log ("---------vcam1---------");
 		Results = new milTrackResults();
@@ -126,7 +126,7 @@ public class VideoCam : MonoBehaviour {
 			vecFlt pm = milpc.MILThread_GetProjection(ScreenWidth, ScreenHeight, Height, Width, true);
 			// Every element is divided by pm[11], so the copy holds -1 at m[3,2], the form a Unity
 			// perspective matrix has.
-			float f= (float) (1.0 / (float)pm[11]);
+			float f= (float) (1.0 / pm[11]);
 			m[0,0]= pm[0] * f; m[1,0]= pm[1] * f; m[2,0]= pm[2] * f; m[3,0]= pm[3] * f;
 			// The Y scale and the Z terms are negated, changing the tracker's axis convention to
 			// Unity's camera convention.

@@ -38,25 +38,25 @@ public class VideoPlane : MonoBehaviour {
 			// so it moves it up or to left/right
 			Vector3 pscale = VideoPlaneTransform.localScale;
 
-			switch((int)Screen.orientation)
+			switch(Screen.orientation)
 			{
-			case (int)ScreenOrientation.Portrait:
+			case ScreenOrientation.Portrait:
 				pscale.x = -VideoPlaneTransform.localScale.x;
 				// Negating x or z mirrors the plane for that orientation; the factor fits the
 				// camera aspect to a 4:3 plane.
 				pscale.z *= 4.0f/3.0f * (VideoCam.Width / (float)VideoCam.Height);
 				break;
 
-			case (int)ScreenOrientation.PortraitUpsideDown:
+			case ScreenOrientation.PortraitUpsideDown:
 				pscale.z *= -4.0f/3.0f * (VideoCam.Width / (float)VideoCam.Height);
 				break;
 
-			case (int)ScreenOrientation.LandscapeRight:
+			case ScreenOrientation.LandscapeRight:
 				pscale.x = -VideoPlaneTransform.localScale.x;
 				pscale.z *= -4.0f/3.0f * (VideoCam.Height / (float)VideoCam.Width);
 				break;
 
-			case (int)ScreenOrientation.LandscapeLeft:
+			case ScreenOrientation.LandscapeLeft:
 				pscale.z *= 4.0f/3.0f * (VideoCam.Height / (float)VideoCam.Width);
 				break;
 			}
@@ -69,10 +69,10 @@ public class VideoPlane : MonoBehaviour {
 			// UV reaches only the used part of the power-of-two texture, e.g. 480/512 = 0.9375.
 			float UU = VideoCam.Width / (float)VideoCam.TexWidth;
 			float VV = VideoCam.Height / (float)VideoCam.TexHeight;
-			switch((int)Screen.orientation)
+			switch(Screen.orientation)
 			{
-			case (int)ScreenOrientation.Portrait:
-			case (int)ScreenOrientation.PortraitUpsideDown:
+			case ScreenOrientation.Portrait:
+			case ScreenOrientation.PortraitUpsideDown:
 				// The mesh is taken to be an 11x11 vertex grid; in portrait the rows and columns
 				// are swapped to turn the image.
 				for (int j = 0; j < 11; j++)
@@ -84,8 +84,8 @@ public class VideoPlane : MonoBehaviour {
 				}
 				break;
 
-			case (int)ScreenOrientation.LandscapeLeft:
-			case (int)ScreenOrientation.LandscapeRight:
+			case ScreenOrientation.LandscapeLeft:
+			case ScreenOrientation.LandscapeRight:
 				for (int i = 0; i < 11; i++)
 				{
 					for (int j = 0; j < 11; j++)
