@@ -13,10 +13,10 @@ public class DestroyParticle : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	foreach(var item in particles)
+	foreach(var particle in particles)
 	{
 
-		if(item.IsAlive())
+		if(particle.IsAlive())
 		{
 			return;
 		}

@@ -530,13 +530,13 @@ public class GameControl : MonoBehaviour {
 	}
 
 	public void ShowAndHideCustomButtons(string index){
-		GameObject[] onLineButtons=GameObject.FindGameObjectsWithTag("CustomButton");
-		if(onLineButtons.Length != 0){
-			foreach(GameObject onLineButton in onLineButtons){
+		GameObject[] customButtons=GameObject.FindGameObjectsWithTag("CustomButton");
+		if(customButtons.Length != 0){
+			foreach(GameObject customButton in customButtons){
 				if(index.Equals("1")){
-					onLineButton.transform.localScale=Vector3.one;
+					customButton.transform.localScale=Vector3.one;
 				}else if(index.Equals("0")){
-					onLineButton.transform.localScale=Vector3.zero;	
+					customButton.transform.localScale=Vector3.zero;	
 				}
 			}
 		}

@@ -295,8 +295,7 @@ public class GestureControlForARTotal : MonoBehaviour
 
 	private Vector3 GetWorldPos(Vector2 screenPos)
 	{
-		Camera main = Camera.main;
-		return main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, Mathf.Abs(base.transform.position.y - Camera.main.transform.position.y)));
+		return Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, Mathf.Abs(base.transform.position.y - Camera.main.transform.position.y)));
 	}
 
 	private GameObject GetGameObject(Vector2 screenPos)
@@ -313,10 +312,10 @@ public class GestureControlForARTotal : MonoBehaviour
 	{
 		if (isRotating || isRotatingByTwoFinger)
 		{
-			Quaternion quaternion = Camera.main.transform.rotation * Quaternion.Euler(deltaRotateVec) * correctQuat;
+			Quaternion targetRotation = Camera.main.transform.rotation * Quaternion.Euler(deltaRotateVec) * correctQuat;
 			// Eases a share of the remaining gap each frame: at 60 fps with speed 8, about 0.13.
 			// Quaternion.Lerp clamps t at 1 on long frames.
-			base.transform.localRotation = Quaternion.Lerp(base.transform.localRotation, quaternion, Time.deltaTime * rotateSpeed);
+			base.transform.localRotation = Quaternion.Lerp(base.transform.localRotation, targetRotation, Time.deltaTime * rotateSpeed);
 		}
 		if (isZooming)
 		{

@@ -6,9 +6,9 @@ public class GyroGameUpdate : MonoBehaviour
 
 	private Gyroscope gyro;
 
-	private Quaternion quatera;
+	private Quaternion orientationCorrection;
 
-	private Quaternion quaterb;
+	private Quaternion gyroAttitude;
 
 	private Transform currentParent;
 
@@ -37,10 +37,10 @@ public class GyroGameUpdate : MonoBehaviour
 	{
 		base.transform.parent = null;
 		base.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
-		GameObject gameObject = GameObject.Find("camGrandparent");
-		if (gameObject != null)
+		GameObject grandparent = GameObject.Find("camGrandparent");
+		if (grandparent != null)
 		{
-			Object.Destroy(gameObject);
+			Object.Destroy(grandparent);
 		}
 	}
 
@@ -64,46 +64,46 @@ public class GyroGameUpdate : MonoBehaviour
 			if (GameGlobal.unityVersionValue >= 4f)
 			{
 				camParent.transform.eulerAngles = new Vector3(90f, 90f, 0f);
-				quatera = Quaternion.identity;
+				orientationCorrection = Quaternion.identity;
 				// Orientations not listed, such as FaceUp, keep identity.
 				switch (Screen.orientation)
 				{
 				case ScreenOrientation.LandscapeLeft:
-					quatera = new Quaternion(0f, 0f, 0.7071f, 0.7071f);
+					orientationCorrection = new Quaternion(0f, 0f, 0.7071f, 0.7071f);
 					break;
 				case ScreenOrientation.LandscapeRight:
-					quatera = new Quaternion(0f, 0f, -0.7071f, 0.7071f);
+					orientationCorrection = new Quaternion(0f, 0f, -0.7071f, 0.7071f);
 					break;
 				case ScreenOrientation.Portrait:
-					quatera = new Quaternion(0f, 0f, 1f, 0f);
+					orientationCorrection = new Quaternion(0f, 0f, 1f, 0f);
 					break;
 				case ScreenOrientation.PortraitUpsideDown:
-					quatera = new Quaternion(0f, 0f, 0f, 1f);
+					orientationCorrection = new Quaternion(0f, 0f, 0f, 1f);
 					break;
 				}
 			}
 			else
 			{
 				camParent.transform.eulerAngles = new Vector3(-90f, 0f, 0f);
-				quatera = Quaternion.identity;
+				orientationCorrection = Quaternion.identity;
 				switch (Screen.orientation)
 				{
 				case ScreenOrientation.LandscapeLeft:
-					quatera = new Quaternion(0f, 0f, 0.7071f, -0.7071f);
+					orientationCorrection = new Quaternion(0f, 0f, 0.7071f, -0.7071f);
 					break;
 				case ScreenOrientation.LandscapeRight:
-					quatera = new Quaternion(0f, 0f, -0.7071f, -0.7071f);
+					orientationCorrection = new Quaternion(0f, 0f, -0.7071f, -0.7071f);
 					break;
 				case ScreenOrientation.Portrait:
-					quatera = new Quaternion(0f, 0f, 0f, 1f);
+					orientationCorrection = new Quaternion(0f, 0f, 0f, 1f);
 					break;
 				case ScreenOrientation.PortraitUpsideDown:
-					quatera = new Quaternion(0f, 0f, 1f, 0f);
+					orientationCorrection = new Quaternion(0f, 0f, 1f, 0f);
 					break;
 				}
 			}
 			// Keeps the screen awake; nothing shown restores the timeout.
-			Screen.sleepTimeout = -1;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		}
 		else
 		{
@@ -119,16 +119,16 @@ public class GyroGameUpdate : MonoBehaviour
 		{
 			if (GameGlobal.unityVersionValue >= 4f)
 			{
-				quaterb = gyro.attitude;
+				gyroAttitude = gyro.attitude;
 			}
 			else
 			{
 				// Moves the attitude components into different slots before use.
-				quaterb = new Quaternion(gyro.attitude.w, gyro.attitude.x, gyro.attitude.y, gyro.attitude.z);
+				gyroAttitude = new Quaternion(gyro.attitude.w, gyro.attitude.x, gyro.attitude.y, gyro.attitude.z);
 			}
 			// The orientation correction is applied after the attitude, in the attitude's own
 			// frame.
-			camera_Rotation = quaterb * quatera;
+			camera_Rotation = gyroAttitude * orientationCorrection;
 			base.transform.localRotation = camera_Rotation;
 		}
 	}

@@ -50,7 +50,7 @@ public class MathFunction : MonoBehaviour {
     /// <returns></returns>
     public static int ExtractNumberFromString(string str)
     {
-        int num = 0;
+        int number = 0;
         string numStr = null;
         // Joins all digits into one number. Example: "a1b23" gives 123. No digits gives 0, and
         // more than 10 digits can overflow.
@@ -64,9 +64,9 @@ public class MathFunction : MonoBehaviour {
         }
         if (numStr != null)
         {
-            num = int.Parse(numStr);
+            number = int.Parse(numStr);
         }
-        return num;
+        return number;
     }
     #endregion
 

@@ -61,10 +61,10 @@ public class MoveButtonControl : MonoBehaviour
 		{
 			// Converts pixels to an offset from the screen centre. On 1920x1080, (1000,300)
 			// becomes (40,-240). Integer halving drops the odd pixel.
-			Vector3 vector = new Vector3(fingerPos.x - (float)(Screen.width / 2), fingerPos.y - (float)(Screen.height / 2), 0f);
-			vector.x = Mathf.Clamp(vector.x, -Screen.width / 2, Screen.width / 2);
-			vector.y = Mathf.Clamp(vector.y, -Screen.height / 2, Screen.height / 2);
-			selection.transform.localPosition = new Vector3(vector.x, vector.y, 0f);
+			Vector3 offset = new Vector3(fingerPos.x - Screen.width / 2, fingerPos.y - Screen.height / 2, 0f);
+			offset.x = Mathf.Clamp(offset.x, -Screen.width / 2, Screen.width / 2);
+			offset.y = Mathf.Clamp(offset.y, -Screen.height / 2, Screen.height / 2);
+			selection.transform.localPosition = new Vector3(offset.x, offset.y, 0f);
 		}
 	}
 

@@ -76,8 +76,8 @@ public class XMLTest : MonoBehaviour
 		markerHash = new Hashtable();
 		
 		int k = 0;
-		foreach (XmlNode pageFirstChild in pagesChildNodeList) {		
-			foreach (XmlNode pageChildNode in pageFirstChild.ChildNodes) {
+		foreach (XmlNode subPageNode in pagesChildNodeList) {		
+			foreach (XmlNode pageChildNode in subPageNode.ChildNodes) {
 				if (pageChildNode.Name == "page_index") {
 					string pageIndex = pageChildNode.InnerText;
 					markerIdValues [k] = MathFunction.ExtractNumberFromString (pageIndex);
