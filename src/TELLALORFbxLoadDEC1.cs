@@ -718,7 +718,7 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
             // Later passes depend on this layout.
             allfbx[fbx.ID - 1] = fbx;
 
-            if (fbx.theType == 0)
+            if (fbx.theType == type.Null)
             {
                 continue;
             }
@@ -910,8 +910,7 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
         // to instance the modelData
         theP.MD.TexturesName = allTexture.Clone() as ArrayList;
         theP.MD.CubesName = allCubes.Clone() as ArrayList;
-        FBXdata[] allFBX = allfbx;
-        createFbxGameobject(theP.MD.target, allFBX, allfbx, theP, allMaterials);
+        createFbxGameobject(theP.MD.target, allfbx, allfbx, theP, allMaterials);
 
         // Releases the native scene and clears the per-load state before setting ready back to
         // true, so the next queued load starts clean.
@@ -1407,20 +1406,20 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
     }
 
     // get the startIndex for a time line
-    int getArrayIndex(float[] intArray, int v1)
+    int getArrayIndex(float[] times, int v1)
     {
         // Returns the index of the first time that is at least v1, or Length when every time is
         // less than v1. For example, {0,10,20} with 15 gives 2, and with 25 gives 3.
         int startIndex = -1000;
 
-        for (int i = 0; i < intArray.Length; i++)
+        for (int i = 0; i < times.Length; i++)
         {
             startIndex = i;
-            if (intArray[i] == v1)
+            if (times[i] == v1)
             {
                 break;
             }
-            else if (intArray[i] > v1)
+            else if (times[i] > v1)
             {
                 startIndex = i;
                 break;
@@ -1432,18 +1431,18 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
         }
         if (startIndex == -1)
         {
-            startIndex = intArray.Length;
+            startIndex = times.Length;
         }
 
         return startIndex;
     }
 
     // get the factor of a fragment
-    float getFactor(float[] intArray, int startIndex, int v1)
+    float getFactor(float[] times, int startIndex, int v1)
     {
         // Returns 0 at either end, where addArrayItem copies the nearest end value instead of
         // interpolating.
-        if (startIndex == 0 || startIndex == intArray.Length)
+        if (startIndex == 0 || startIndex == times.Length)
         {
             return 0;
         }
@@ -1451,7 +1450,7 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
         {
             // This is the fraction of the way from the previous key to the next one. Example:
             // times 10 and 20 at frame 15 give 0.5.
-            return ((float)(v1 - intArray[startIndex - 1]) / (intArray[startIndex] - intArray[startIndex - 1]));
+            return ((v1 - times[startIndex - 1]) / (times[startIndex] - times[startIndex - 1]));
         }
     }
     // add the item to a time line
@@ -1551,7 +1550,7 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
                 // Keys are converted from frames to seconds at a fixed 30 frames per second,
                 // measured from the clip start. Example: with startTime 10, frame 40 becomes 1.0
                 // s.
-                Keyframe key = new Keyframe((float)(times[i]-startTime)/30f, values[i]);
+                Keyframe key = new Keyframe((times[i]-startTime)/30f, values[i]);
                 if (i == startIndex)
                 {
                     // A range that covers only one key produces no keyframes, and the method then
@@ -1560,20 +1559,20 @@ public class TELLALORFbxLoadDEC1 : MonoBehaviour {
                     {
                         break;
                     }
-                    Keyframe key_next = new Keyframe((float)(times[i + 1]-startTime)/30f, values[i + 1]);
+                    Keyframe key_next = new Keyframe((times[i + 1]-startTime)/30f, values[i + 1]);
                     key.outTangent = (key_next.value - key.value)
                         / (key_next.time - key.time);
                 }
                 else if (i == times.Length-1)
                 {
-                    Keyframe key_pre = new Keyframe((float)(times[i - 1]-startTime)/30f, values[i - 1]);
+                    Keyframe key_pre = new Keyframe((times[i - 1]-startTime)/30f, values[i - 1]);
                     key.inTangent = (key.value - key_pre.value)
                         / (key.time - key_pre.time);
                 }
                 else
                 {
-                    Keyframe key_pre = new Keyframe((float)(times[i - 1]-startTime)/30f, values[i - 1]);
-                    Keyframe key_next = new Keyframe((float)(times[i + 1]-startTime)/30f, values[i + 1]);
+                    Keyframe key_pre = new Keyframe((times[i - 1]-startTime)/30f, values[i - 1]);
+                    Keyframe key_next = new Keyframe((times[i + 1]-startTime)/30f, values[i + 1]);
                     key.inTangent = (key.value - key_pre.value)
                         / (key.time - key_pre.time);
                     key.outTangent = (key_next.value - key.value)
