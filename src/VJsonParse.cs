@@ -36,8 +36,7 @@ public class VJsonParse : MonoBehaviour {
 			sr.Close();
 			Dictionary<string, object> dic = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 			List<object> list = dic["btns"] as List<object>;
-			int buttonCount = list.Count;
-			return buttonCount;
+			return list.Count;
 		}
 		return 0;
 	}
@@ -59,7 +58,6 @@ public class VJsonParse : MonoBehaviour {
 			sr.Close();
 			Dictionary<string, object> dic = MiniJSON.Json.Deserialize(text) as Dictionary<string, object>;
 			List<object> list = dic["btns"] as List<object>;
-			int buttonCount = list.Count;
 
 			#region 创建当前Marker上的所有按钮
 			for(int j = 0; j < list.Count; j++){
@@ -121,14 +119,12 @@ public class VJsonParse : MonoBehaviour {
 			// The array is sized to every entry, but only values containing "marker" are filled in
 			// order. Any trailing slots stay null when passed on. Values must be strings, or the
 			// foreach cast throws.
-			int markerIndex = dic.Count;
-
-			string[] markerArray = new string[markerIndex];
+			string[] markerArray = new string[dic.Count];
 			int trueMarkerIndex = 0;
 
-			foreach(string item in dic.Values){
-				if(item.Contains("marker")){
-					markerArray[trueMarkerIndex] = item;
+			foreach(string markerPath in dic.Values){
+				if(markerPath.Contains("marker")){
+					markerArray[trueMarkerIndex] = markerPath;
 					Debug.Log ("==load-i==" + trueMarkerIndex + "====" + markerArray[trueMarkerIndex]);
 					trueMarkerIndex++;
 				}

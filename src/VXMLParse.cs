@@ -87,15 +87,15 @@ public class VXMLParse : MonoBehaviour {
 		int k = 0;
 
 		foreach(XmlNode subPageNode in pageNodes){
-			foreach(XmlNode item in subPageNode.ChildNodes){
-				if(item.Name == "page_index"){
-					string pageIndex = item.InnerText;
+			foreach(XmlNode pageChildNode in subPageNode.ChildNodes){
+				if(pageChildNode.Name == "page_index"){
+					string pageIndex = pageChildNode.InnerText;
 					markerIdValues[k] = MathFunction.ExtractNumberFromString(pageIndex);
 					Debug.Log(markerIdValues[k]);
 				}
 				
-				if(item.Name== "marker_id" ){
-					string pageIdName = item.InnerText;
+				if(pageChildNode.Name== "marker_id" ){
+					string pageIdName = pageChildNode.InnerText;
 					markerIdNames[k] = pageIdName;
 					Debug.Log(markerIdNames[k]);
 				}
@@ -209,11 +209,11 @@ public class VXMLParse : MonoBehaviour {
         	foreach (XmlNode markerNode in markerNodes)
 			{
 
-				foreach( XmlNode item in markerNode.ChildNodes)
+				foreach( XmlNode markerChildNode in markerNode.ChildNodes)
 				{
-					if(item.Name == "id")
+					if(markerChildNode.Name == "id")
 					{
-						string markerIdName = item.InnerText;
+						string markerIdName = markerChildNode.InnerText;
 						markerIdNames[k] = markerIdName;
 						// The numeric part of the id is the sort key and the markerHash key. Two
 						// ids yielding the same number make Hashtable.Add throw.
@@ -426,11 +426,11 @@ public class VXMLParse : MonoBehaviour {
 									
 									if(parameterNode != null)
 									{
-										foreach(XmlNode item in parameterNode.ChildNodes)
+										foreach(XmlNode parameterChildNode in parameterNode.ChildNodes)
 										{
-											if(item.Name == "action_type")
+											if(parameterChildNode.Name == "action_type")
 											{
-												switch(item.InnerText)
+												switch(parameterChildNode.InnerText)
 												{
 													case "DE_ACTION_2D_VIDEO":
 														buttonType = (int)DeActionType.DE_ACTION_2D_VIDEO;
@@ -863,8 +863,8 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 												// The bundle file name is the model id with spaces
 												// removed. The folder keeps the original id, for
 												// example "Red Car" gives Red Car/RedCar.unity3d.
-												string modelName2 = modelName.Replace(" ",string.Empty);
-												string modelPath = bookName + "/" + markerIdName +"/" + modelName + "/" + modelName2 + ".unity3d";	
+												string bundleName = modelName.Replace(" ",string.Empty);
+												string modelPath = bookName + "/" + markerIdName +"/" + modelName + "/" + bundleName + ".unity3d";	
 												Debug.Log("eeeeeeeeeeeeeee");
 												Debug.Log("==modelPath=="+modelPath);
 												
@@ -986,7 +986,6 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 								Debug.Log("==ReadButtonURL==3");
 								XmlNode parameters2 = parameters.LastChild;
 																
-								string resourceID_2 = string.Empty;
 								int parameterType = -1;
 								float scale = 1;
 								string  loop = "false";
@@ -1041,7 +1040,7 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 								// A link is already a URL, so it is not looked up. Other ids
 								// resolve to the last child of the matching resource element, and
 								// the last match wins.
-								if(parameterType != 3)
+								if(parameterType != (int)DeActionType.DE_ACTION_WEBSITE)
 								{
 									switch(parameterType)
 									{
@@ -1445,7 +1444,6 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 					
 					int parameterType = -1;
 					string resourceID_1 = string.Empty;
-					string resourceID_2 = string.Empty;
 					
 					float scale = 1;
 					string  loop = "false";
@@ -1492,7 +1490,7 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 							}
 						}
 						
-						if(parameterType != 3)
+						if(parameterType != (int)DeActionType.DE_ACTION_WEBSITE)
 						{
 							switch(parameterType)
 							{
@@ -1576,15 +1574,12 @@ XmlNodeList buttonNode2s = xmldoc.GetElementsByTagName("action_id");
 	/// </summary>
 	public int GetMarkerNameValue(int markerIndex)
 	{
-		int markerNameValue = markerIdValues[markerIndex];
-		return markerNameValue;
+		return markerIdValues[markerIndex];
 	}
 	
 	public string GetMarkerIdName(int markerIndex)
 	{
-		string markerIdName = string.Empty; 
-		markerIdName =  markerHash[markerIdValues[markerIndex]].ToString();
-		return markerIdName; 	
+		return markerHash[markerIdValues[markerIndex]].ToString();
 	}
 
 }
