@@ -12,8 +12,7 @@ public class ControlModelTransform : MonoBehaviour {
 	public static double MsgGetUserAcceleration(){
 		using(AndroidJavaClass jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		using(AndroidJavaObject jo=jc.GetStatic<AndroidJavaObject>("currentActivity")){
-			double acc=jo.Call<double>("MsgGetUserAcceleration");
-			return acc;
+			return jo.Call<double>("MsgGetUserAcceleration");
 		}
 	}
 

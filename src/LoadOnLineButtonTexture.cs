@@ -25,7 +25,7 @@ public class LoadOnLineButtonTexture : MonoBehaviour {
 	public IEnumerator LoadTexture(string imagePath, int buttonType){
 		// For any type other than 1, an existing first child is destroyed before the new image
 		// loads. Audio buttons keep their child, which holds the record animation.
-		if(buttonType != 1 && transform.childCount > 0){
+		if(buttonType != (int)DeActionType.DE_ACTION_AUDIO && transform.childCount > 0){
 			GameObject selection = transform.GetChild(0).gameObject;
 			Object.Destroy(selection);
 		}

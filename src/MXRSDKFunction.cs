@@ -836,9 +836,10 @@ public class MXRSDKFunction : MonoBehaviour
 
     #region Buttons And Models Show Control
     /// <summary>
-    /// index = 0 ---show none
+    /// index = 0 ---show model and buttons
     /// index = 1 ---show model,not show buttons
     /// index = 2 ---show buttons,not show model
+    /// index = 3 ---show none
     /// </summary>
     /// <param name="index"></param>
     public void ButtonsAndModelsShowControl(int index)

@@ -241,8 +241,7 @@ public class TrackerManager : MonoBehaviour
 	{
 		// Converts the literal two-character sequences backslash-r and backslash-n, as typed in
 		// the inspector, into a real CRLF.
-		string ProcessedQR = S.Replace("\\r\\n", "\r\n");
-		return ProcessedQR;
+		return S.Replace("\\r\\n", "\r\n");
 	}
 	
 	public milGPSLoc GetGPSLoc()
@@ -520,13 +519,13 @@ public class TrackerManager : MonoBehaviour
 										// get plane scale. For example, a width of 1000 gives
 										// 1000/50/10 = 2. Book pages swap the x and z axes
 										// compared with other types.
-										Scale.z = (float)Results[index].MarkerSize[0].Height / PosOffset / 10;
-										Scale.x = (float)Results[index].MarkerSize[0].Width / PosOffset / 10;
+										Scale.z = Results[index].MarkerSize[0].Height / PosOffset / 10;
+										Scale.x = Results[index].MarkerSize[0].Width / PosOffset / 10;
 									}
 									else
 									{
-										Scale.x = (float)Results[index].MarkerSize[0].Height / PosOffset / 10;
-										Scale.z = (float)Results[index].MarkerSize[0].Width / PosOffset / 10;
+										Scale.x = Results[index].MarkerSize[0].Height / PosOffset / 10;
+										Scale.z = Results[index].MarkerSize[0].Width / PosOffset / 10;
 									}
 									Tr.localScale = Scale;
 									
@@ -767,8 +766,7 @@ public class TrackerManager : MonoBehaviour
 			{
 				if(milpc.MIL_MoviePlayerGetStatus() == VideoStatus.VID_STATUS_PLAYING)
 				{
-					MoviePlayer tempMovie = Marker.transform.GetChild(0).GetComponent<MoviePlayer>();
-					tempMovie.Pause();
+					Marker.transform.GetChild(0).GetComponent<MoviePlayer>().Pause();
 				}
 			}
 		}
